@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Xml.Serialization;
+
+namespace Renlenor.ApplicationData
+{
+    /// <summary>
+    /// The news feeds a national office sets for its users (RSSFeed.xml): the default feed and the
+    /// bulletin feeds.
+    /// </summary>
+    public class RSSFeedConfig
+    {
+        public string DefaultRSSFeed { get; set; }
+        public StringCollection RSSBulletinFeeds { get; set; }
+
+        /// <summary>Reads RSSFeed.xml; null when the file is missing or can't be read.</summary>
+        public static RSSFeedConfig DeSerialize(string file)
+        {
+            if (!File.Exists(file))
+            {
+                return null;
+            }
+            try
+            {
+                using (StreamReader reader = new StreamReader(file))
+                {
+                    return (RSSFeedConfig)new XmlSerializer(typeof(RSSFeedConfig)).Deserialize(reader);
+                }
+            }
+            catch (InvalidOperationException)
+            {
+                return null;
+            }
+        }
+    }
+
+    /// <summary>Looks up a form's user-facing texts by key.</summary>
+    public static class TranslationHandler
+    {
+        public static string TranslateString(Type formType, string key)
+        {
+            return Renlenor.Packaging.Translator.TranslateString(key);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace Renlenor.Packaging
+{
+    /// <summary>
+    /// One row of the package viewer's general information: a caption, its value and the row type
+    /// ("Header" or "Text"), with an optional tooltip for the value.
+    /// </summary>
+    public class GridDisplayItem
+    {
+        public GridDisplayItem(string col1Text, string col2Text, string type)
+            : this(col1Text, col2Text, type, null)
+        {
+        }
+
+        public GridDisplayItem(string col1Text, string col2Text, string type, string col2TipText)
+        {
+            Col1Text = col1Text;
+            Col2Text = col2Text;
+            Type = type;
+            Col2TipText = col2TipText;
+        }
+
+        public string Col1Text { get; }
+        public string Col2Text { get; }
+        public string Col2TipText { get; }
+        public string Type { get; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace VoyagerTranslation
+{
+    public class CorruptDataCleanUp
+    {
+    }
+}

@@ -32,9 +32,4 @@ namespace GT_Util
         public static Image GetImage(string name) { throw new NotImplementedException(); }
         public static void DrawImage(Graphics g, Image image, Rectangle bounds, bool flag) { throw new NotImplementedException(); }
     }
-
-    public static class InstallFinder
-    {
-        public static string GetInstallDirectoryUsingAPI(string productId) { throw new NotImplementedException(); }
-    }
 }

@@ -142,9 +142,8 @@ namespace Renlenor.Packaging
 							if (latestdbname == null || String.IsNullOrEmpty(latestdbname))
 								latestdbname = ald[0].ToString();
 
-							// The first base-name match only seeds the times and revision;
-							// latestdb stays null unless a later match overrides, so with a single
-							// match the method returns null even though latestdbname was set.
+							// The first base-name match seeds the times and revision and is
+							// returned unless a later match overrides it.
 							if (creationtime != DateTime.MinValue && modifiedtime != DateTime.MinValue)
 							{
 								bool override_existing = false;
@@ -182,6 +181,7 @@ namespace Renlenor.Packaging
 								creationtime = Convert.ToDateTime(ald[2]);
 								modifiedtime = Convert.ToDateTime(ald[3]);
 								revno = Convert.ToInt16(ald[5]);
+								latestdb = DatabaseOps.GenerateRenlenorDatabase(latestdbname);
 							}
 						}
 					}

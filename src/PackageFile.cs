@@ -1417,8 +1417,10 @@ namespace Renlenor.Packaging
                         bOfficeMaster = fileTypeId == (int)DAL.GT_SQLFileType.NationalOfficeMaster;
                         bPublished = DataRowUtil.ReadDateTime(dr, "PublicationTime") != DateTime.MinValue;
                     }
-                    // Runs even when GetDBInfo returned null, which would throw here.
-                    ds.Dispose();
+                    if (ds != null)
+                    {
+                        ds.Dispose();
+                    }
                     ds = null;
                 }
             }

@@ -2173,9 +2173,8 @@ namespace Renlenor.Packaging
 
                 foreach (PackageFileItem pf in this.FileList)
                 {
-                    // Reads FileType from every file item; items added by
-                    // Prepare_CommandLine_NationalInstall do not set it.
-                    sresult += "|\t" + pf.Type.ToString() + " " + pf.FileType.ToString() + ": \t\t" + pf.DisplayName;
+                    // Type and FileType may be unset; an unset one adds nothing.
+                    sresult += "|\t" + pf.Type + " " + pf.FileType + ": \t\t" + pf.DisplayName;
                 }
                 sresult += "|\tComment: \t\t" + this.Comment;
                 sresult += "|\tVp0 Filename: \t\t" + this.VP0FileName;

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Syncfusion.Drawing;
 
@@ -34,10 +35,24 @@ namespace Syncfusion.Windows.Forms.Grid
 
     public class GridFontInfo
     {
+        private static readonly Dictionary<string, Font> Fonts = new Dictionary<string, Font>();
         public bool Bold { get; set; }
         public string Facename { get; set; }
         public float Size { get; set; }
-        public Font GdipFont { get { return new Font(Facename ?? Control.DefaultFont.FontFamily.Name, Size > 0 ? Size : Control.DefaultFont.Size, Bold ? FontStyle.Bold : FontStyle.Regular); } }
+
+        public Font GdipFont
+        {
+            get
+            {
+                string key = Facename + "|" + Size + "|" + Bold;
+                Font font;
+                if (!Fonts.TryGetValue(key, out font))
+                {
+                    Fonts[key] = font = new Font(Facename ?? Control.DefaultFont.FontFamily.Name, Size > 0 ? Size : Control.DefaultFont.Size, Bold ? FontStyle.Bold : FontStyle.Regular);
+                }
+                return font;
+            }
+        }
     }
 
     public class GridMarginsInfo
@@ -53,16 +68,15 @@ namespace Syncfusion.Windows.Forms.Grid
 
     public class GridGraphicsProvider
     {
-        private readonly Control _control;
-        internal GridGraphicsProvider(Control control) { _control = control; }
-        public Graphics Graphics { get { return _control.CreateGraphics(); } }
+        internal GridGraphicsProvider(Graphics graphics) { Graphics = graphics; }
+        public Graphics Graphics { get; }
     }
 
+    /// <summary>The grid's shared parts: here, a graphics surface for measuring text.</summary>
     public class GridModel
     {
-        private readonly GridControl _grid;
-        internal GridModel(GridControl grid) { _grid = grid; }
-        public GridGraphicsProvider GetGraphicsProvider() { return new GridGraphicsProvider(_grid); }
+        private readonly GridGraphicsProvider _provider = new GridGraphicsProvider(Graphics.FromImage(new Bitmap(1, 1)));
+        public GridGraphicsProvider GetGraphicsProvider() { return _provider; }
     }
 
     public class GridStyleInfo
@@ -85,7 +99,21 @@ namespace Syncfusion.Windows.Forms.Grid
         public GridCheckBoxCellInfo CheckBoxOptions { get; } = new GridCheckBoxCellInfo();
         public object CellValue { get; set; }
         public bool ReadOnly { get; set; }
-        public GridModel GetGridModel() { return new GridModel(_grid); }
+        public GridModel GetGridModel() { return _grid.Model; }
+
+        internal bool Checked { get { return CellValue != null && Convert.ToString(CellValue) == CheckBoxOptions.CheckedValue; } }
+
+        /// <summary>Takes over what a base style sets.</summary>
+        internal void Merge(GridStyleInfo b)
+        {
+            CellType = b.CellType ?? CellType;
+            Font.Facename = b.Font.Facename ?? Font.Facename;
+            Font.Bold |= b.Font.Bold;
+            Interior = b.Interior ?? Interior;
+            if (b.VerticalAlignment != GridVerticalAlignment.Top) VerticalAlignment = b.VerticalAlignment;
+            if (b.HorizontalAlignment != GridHorizontalAlignment.Left) HorizontalAlignment = b.HorizontalAlignment;
+            if (!b.TextColor.IsEmpty) TextColor = b.TextColor;
+        }
     }
 
     public class GridBaseStyle
@@ -132,15 +160,20 @@ namespace Syncfusion.Windows.Forms.Grid
 
     public class GridProperties
     {
-        public bool DisplayHorzLines { get; set; }
-        public bool DisplayVertLines { get; set; }
+        public bool DisplayHorzLines { get; set; } = true;
+        public bool DisplayVertLines { get; set; } = true;
         public bool RowHeaders { get; set; }
     }
 
+    /// <summary>The row heights or the column widths of a grid.</summary>
     public class GridRowColSizeIndexer
     {
-        public void ResizeToFit(GridRangeInfo range) { }
-        public void ResizeToFit(GridRangeInfo range, GridResizeToFitOptions options) { }
+        private readonly GridControl _grid;
+        private readonly bool _rows;
+        internal GridRowColSizeIndexer(GridControl grid, bool rows) { _grid = grid; _rows = rows; }
+        internal Dictionary<int, int> Fitted { get; } = new Dictionary<int, int>();
+        public void ResizeToFit(GridRangeInfo range) { ResizeToFit(range, GridResizeToFitOptions.None); }
+        public void ResizeToFit(GridRangeInfo range, GridResizeToFitOptions options) { _grid.ResizeToFit(range, _rows); }
     }
 
     public class GridCommandStack
@@ -220,8 +253,28 @@ namespace Syncfusion.Windows.Forms.Grid
     }
     public delegate void GridRowColSizeEventHandler(object sender, GridRowColSizeEventArgs e);
 
+    /// <summary>
+    /// A virtual grid: rows 0 to RowCount and columns 0 to ColCount, row 0 and column 0 being
+    /// headers. Counts, widths, covered ranges and cell styles come from the Query events at each
+    /// paint; row 0 stays in place while the other rows scroll.
+    /// </summary>
     public class GridControl : Control, ISupportInitialize
     {
+        private readonly VScrollBar _vbar = new VScrollBar { Dock = DockStyle.Right, Visible = false };
+        private int[] _colX, _rowY;
+        private int _updating, _hoverRow = -1, _hoverCol = -1;
+
+        public GridControl()
+        {
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.ResizeRedraw, true);
+            SetStyle(ControlStyles.StandardDoubleClick, false);
+            BackColor = SystemColors.Window;
+            RowHeights = new GridRowColSizeIndexer(this, true);
+            ColWidths = new GridRowColSizeIndexer(this, false);
+            _vbar.ValueChanged += delegate { _hoverRow = -1; Invalidate(); };
+            Controls.Add(_vbar);
+        }
+
         public GridSelectionFlags AllowSelection { get; set; }
         public Color AlphaBlendSelectionColor { get; set; }
         public GridBaseStylesMap BaseStylesMap { get; } = new GridBaseStylesMap();
@@ -247,17 +300,270 @@ namespace Syncfusion.Windows.Forms.Grid
         public event GridPrepareViewStyleInfoEventHandler PrepareViewStyleInfo;
         public event GridDrawCellEventHandler CellDrawn;
         public event GridCellMouseEventHandler CellMouseHover;
-        public void ResetVolatileData() { }
-        public GridRowColSizeIndexer RowHeights { get; } = new GridRowColSizeIndexer();
-        public GridRowColSizeIndexer ColWidths { get; } = new GridRowColSizeIndexer();
+        public GridRowColSizeIndexer RowHeights { get; }
+        public GridRowColSizeIndexer ColWidths { get; }
         public GridCommandStack CommandStack { get; } = new GridCommandStack();
-        public void BeginUpdate() { }
-        public void EndUpdate(bool invalidate) { }
         public bool ScrollFrozen { get; set; }
-        public int RowCount { get { return 0; } }
-        public int ColCount { get { return 0; } }
-        public GridStyleInfo this[int rowIndex, int colIndex] { get { return new GridStyleInfo(this); } }
-        public void BeginInit() { }
-        public void EndInit() { }
+        internal GridModel Model { get; } = new GridModel();
+        public int RowCount { get { return QueryCount(QueryRowCount); } }
+        public int ColCount { get { return QueryCount(QueryColCount); } }
+
+        /// <summary>The cell's style: the base styles, then what QueryCellInfo gives.</summary>
+        public GridStyleInfo this[int rowIndex, int colIndex]
+        {
+            get
+            {
+                GridStyleInfo style = new GridStyleInfo(this);
+                ApplyBaseStyle(style, "Standard");
+                if (rowIndex == 0 || colIndex == 0)
+                    ApplyBaseStyle(style, rowIndex == 0 ? "Column Header" : "Row Header");
+                QueryCellInfo?.Invoke(this, new GridQueryCellInfoEventArgs(rowIndex, colIndex, style));
+                return style;
+            }
+        }
+
+        /// <summary>Drops the layout worked out from the Query events, so they are asked again.</summary>
+        public void ResetVolatileData() { _colX = _rowY = null; }
+        public void BeginUpdate() { _updating++; }
+
+        public void EndUpdate(bool invalidate)
+        {
+            if (_updating > 0) _updating--;
+            ResetVolatileData();
+            if (invalidate && _updating == 0) Invalidate();
+        }
+
+        public void BeginInit() { BeginUpdate(); }
+        public void EndInit() { EndUpdate(true); }
+
+        /// <summary>Where the cell or its covered range is drawn, in client coordinates.</summary>
+        public Rectangle GetCellBounds(int rowIndex, int colIndex)
+        {
+            EnsureLayout();
+            return RangeBounds(CoveredRange(rowIndex, colIndex));
+        }
+
+        internal void ResizeToFit(GridRangeInfo range, bool rows)
+        {
+            int bottom = Math.Min(range.Bottom, RowCount), right = Math.Min(range.Right, ColCount);
+            Graphics g = Model.GetGraphicsProvider().Graphics;
+            GridRowColSizeIndexer sizes = rows ? RowHeights : ColWidths;
+            for (int i = rows ? range.Top : range.Left; i <= (rows ? bottom : right); i++)
+            {
+                int size = 0;
+                for (int j = rows ? range.Left : range.Top; j <= (rows ? right : bottom); j++)
+                {
+                    int row = rows ? i : j, col = rows ? j : i;
+                    GridRangeInfo cover = CoveredRange(row, col);
+                    // A covered range counts once, at its top-left cell, and only if it spans no
+                    // other row (or column) of the ones measured.
+                    if (cover.Top != row || cover.Left != col || (rows ? cover.Bottom != row : cover.Right != col))
+                        continue;
+                    GridStyleInfo style = this[row, col];
+                    SizeF text = g.MeasureString(string.IsNullOrEmpty(style.Text) ? " " : style.Text, style.Font.GdipFont);
+                    size = Math.Max(size, rows ? (int)Math.Ceiling(text.Height) + 6 : (int)Math.Ceiling(text.Width) + style.TextMargins.Left + 6);
+                }
+                sizes.Fitted[i] = size;
+            }
+            ResetVolatileData();
+        }
+
+        private int QueryCount(GridRowColCountEventHandler handler)
+        {
+            GridRowColCountEventArgs e = new GridRowColCountEventArgs();
+            handler?.Invoke(this, e);
+            return e.Handled ? Math.Max(0, e.Count) : 0;
+        }
+
+        private void ApplyBaseStyle(GridStyleInfo style, string name)
+        {
+            GridBaseStyle baseStyle = BaseStylesMap.Find(b => b.Name == name);
+            if (baseStyle == null)
+                return;
+            if (baseStyle.StyleInfo.BaseStyle != null)
+                ApplyBaseStyle(style, baseStyle.StyleInfo.BaseStyle);
+            style.Merge(baseStyle.StyleInfo);
+        }
+
+        private GridRangeInfo CoveredRange(int row, int col)
+        {
+            GridQueryCoveredRangeEventArgs e = new GridQueryCoveredRangeEventArgs(row, col);
+            QueryCoveredRange?.Invoke(this, e);
+            return e.Handled && e.Range != null ? e.Range : GridRangeInfo.Cells(row, col, row, col);
+        }
+
+        private int Extent(bool rows, int index)
+        {
+            int size;
+            if (!rows)
+            {
+                if (ColHiddenEntries.Exists(h => h.Col == index))
+                    return 0;
+                GridRowColSizeEventArgs e = new GridRowColSizeEventArgs(index);
+                QueryColWidth?.Invoke(this, e);
+                if (e.Handled)
+                    return Math.Max(0, e.Size);
+            }
+            if ((rows ? RowHeights : ColWidths).Fitted.TryGetValue(index, out size))
+                return size;
+            GridRowHeight height = rows ? RowHeightEntries.Find(h => h.Row == index) : null;
+            GridColWidth width = rows ? null : ColWidthEntries.Find(w => w.Col == index);
+            return height != null ? height.Height : width != null ? width.Width : rows ? Font.Height + 6 : 64;
+        }
+
+        private int[] Edges(bool rows, int count)
+        {
+            int[] edges = new int[count + 2];
+            for (int i = 0; i <= count; i++)
+                edges[i + 1] = edges[i] + Extent(rows, i);
+            return edges;
+        }
+
+        private void EnsureLayout()
+        {
+            if (_rowY != null)
+                return;
+            _colX = Edges(false, ColCount);
+            _rowY = Edges(true, RowCount);
+            // The scroll bar counts the rows scrolled away under row 0, up to where the last row
+            // comes into view.
+            int rows = _rowY.Length - 2, page = ClientSize.Height - _rowY[1], last = 0;
+            while (last < rows && _rowY[rows + 1] - _rowY[last + 1] > page)
+                last++;
+            _vbar.Maximum = Math.Max(0, rows - 1);
+            _vbar.LargeChange = Math.Max(1, rows - last);
+            _vbar.Value = Math.Min(_vbar.Value, last);
+            _vbar.Visible = last > 0;
+        }
+
+        private int ScrollOffset { get { return _rowY[_vbar.Value + 1] - _rowY[1]; } }
+
+        private Rectangle RangeBounds(GridRangeInfo r)
+        {
+            int bottom = Math.Min(r.Bottom, _rowY.Length - 2), right = Math.Min(r.Right, _colX.Length - 2);
+            int y = r.Top == 0 ? 0 : _rowY[r.Top] - ScrollOffset;
+            return Rectangle.FromLTRB(_colX[r.Left], y, _colX[right + 1], y + _rowY[bottom + 1] - _rowY[r.Top]);
+        }
+
+        private bool HitTest(Point p, out int row, out int col)
+        {
+            EnsureLayout();
+            int y = p.Y < _rowY[1] ? p.Y : p.Y + ScrollOffset;
+            row = Array.FindLastIndex(_rowY, edge => edge <= y);
+            col = Array.FindLastIndex(_colX, edge => edge <= p.X);
+            if (row < 0 || col < 0 || row > _rowY.Length - 2 || col > _colX.Length - 2)
+                return false;
+            GridRangeInfo r = CoveredRange(row, col);
+            row = r.Top;
+            col = r.Left;
+            return true;
+        }
+
+        protected override void OnPaint(PaintEventArgs pe)
+        {
+            base.OnPaint(pe);
+            if (_updating > 0)
+                return;
+            EnsureLayout();
+            // Row 0 last, over any row scrolled up under it.
+            for (int row = _rowY.Length - 2; row >= 0; row--)
+            {
+                int top = row == 0 ? 0 : _rowY[row] - ScrollOffset;
+                if (top >= ClientSize.Height || top + _rowY[row + 1] - _rowY[row] <= (row == 0 ? 0 : _rowY[1]))
+                    continue;
+                for (int col = 0; col < _colX.Length - 1; col++)
+                {
+                    GridRangeInfo r = CoveredRange(row, col);
+                    Rectangle bounds = RangeBounds(r);
+                    if (r.Top == row && r.Left == col && bounds.Width > 0 && bounds.Height > 0 && bounds.IntersectsWith(pe.ClipRectangle))
+                        DrawCell(pe.Graphics, row, col, bounds);
+                }
+            }
+        }
+
+        private void DrawCell(Graphics g, int row, int col, Rectangle bounds)
+        {
+            GridStyleInfo style = this[row, col];
+            PrepareViewStyleInfo?.Invoke(this, new GridPrepareViewStyleInfoEventArgs(row, col, style));
+            BrushInfo back = style.Interior ?? new BrushInfo(BackColor);
+            using (Brush brush = back.GradientStyle == GradientStyle.None ? (Brush)new SolidBrush(back.BackColor)
+                : new LinearGradientBrush(bounds, back.BackColor, back.ForeColor, back.GradientStyle == GradientStyle.Vertical ? LinearGradientMode.Vertical : LinearGradientMode.Horizontal))
+            {
+                g.FillRectangle(brush, bounds);
+            }
+            if (Properties.DisplayHorzLines)
+                g.DrawLine(SystemPens.ControlLight, bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+            if (Properties.DisplayVertLines)
+                g.DrawLine(SystemPens.ControlLight, bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
+            Rectangle inner = Rectangle.FromLTRB(bounds.Left + style.TextMargins.Left + 2, bounds.Top + 1, bounds.Right - 2, bounds.Bottom - 1);
+            if (style.CellType == "CheckBox")
+            {
+                int x = style.HorizontalAlignment == GridHorizontalAlignment.Center ? bounds.Left + (bounds.Width - 13) / 2
+                    : style.HorizontalAlignment == GridHorizontalAlignment.Right ? inner.Right - 13 : inner.Left;
+                ControlPaint.DrawCheckBox(g, x, bounds.Top + (bounds.Height - 13) / 2, 13, 13,
+                    (style.Checked ? ButtonState.Checked : ButtonState.Normal) | ButtonState.Flat | (style.ReadOnly ? ButtonState.Inactive : 0));
+            }
+            else if (!string.IsNullOrEmpty(style.Text) && inner.Width > 0)
+            {
+                using (StringFormat format = new StringFormat(style.WrapText ? 0 : StringFormatFlags.NoWrap))
+                using (Brush text = new SolidBrush(style.TextColor.IsEmpty ? ForeColor : style.TextColor))
+                {
+                    // The alignment enums run Left/Top, Center/Middle, Right/Bottom, as StringAlignment does.
+                    format.Alignment = (StringAlignment)style.HorizontalAlignment;
+                    format.LineAlignment = (StringAlignment)style.VerticalAlignment;
+                    format.Trimming = StringTrimming.EllipsisCharacter;
+                    g.DrawString(style.Text, style.Font.GdipFont, text, inner, format);
+                }
+            }
+            CellDrawn?.Invoke(this, new GridDrawCellEventArgs(row, col, bounds, g));
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            ResetVolatileData();
+            base.OnResize(e);
+        }
+
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            EnsureLayout();
+            _vbar.Value = Math.Max(0, Math.Min(_vbar.Value - e.Delta / 40, _vbar.Maximum - _vbar.LargeChange + 1));
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            int row, col;
+            if (!HitTest(e.Location, out row, out col))
+                row = col = -1;
+            if (row == _hoverRow && col == _hoverCol)
+                return;
+            _hoverRow = row;
+            _hoverCol = col;
+            if (row >= 0)
+                CellMouseHover?.Invoke(this, new GridCellMouseEventArgs(row, col));
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            _hoverRow = _hoverCol = -1;
+        }
+
+        /// <summary>A click on an editable check box asks the owner to save the toggled value.</summary>
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            base.OnMouseClick(e);
+            int row, col;
+            if (e.Button != MouseButtons.Left || !HitTest(e.Location, out row, out col))
+                return;
+            GridStyleInfo style = this[row, col];
+            if (style.CellType == "CheckBox" && !style.ReadOnly)
+            {
+                SaveCellInfo?.Invoke(this, new GridSaveCellInfoEventArgs(row, col));
+                Invalidate();
+            }
+        }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for DevComponents.DotNetBar (a commercial WinForms control suite that can't be had here):
 // the style enums and style holders that the forms set. They only hold their settings; PanelEx,
-// GroupPanel and LabelX read them to paint.
+// TabControlPanel, GroupPanel and TabControl read them to paint.
 using System;
 using System.Drawing;
 

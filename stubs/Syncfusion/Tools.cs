@@ -1,6 +1,7 @@
 // Stand-in for Syncfusion.Windows.Forms.Tools and Syncfusion.Drawing (a commercial WinForms suite,
 // served only behind a licence key): the track bar, the super tooltip and the brush type.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -38,19 +39,76 @@ namespace Syncfusion.Windows.Forms.Tools
         public ToolTipControlItem Footer { get; } = new ToolTipControlItem();
     }
 
+    /// <summary>
+    /// Shows a control's info (header, body and footer text) in a tooltip while the mouse rests
+    /// on the control. The info is read when the tip opens, as the forms change it after setting it.
+    /// </summary>
     public class SuperToolTip : Component
     {
-        private readonly ToolTip _toolTip = new ToolTip();
+        private readonly ToolTip _toolTip = new ToolTip { OwnerDraw = true };
+        private readonly Timer _delay = new Timer();
+        private readonly Dictionary<Control, ToolTipInfo> _infos = new Dictionary<Control, ToolTipInfo>();
+        private Control _target;
+        private string _text;
+        private Color _backColor;
+        private int _duration = 5000;
 
-        public SuperToolTip(Form owner) { }
-        public int InitialDelay { get { return _toolTip.InitialDelay; } set { _toolTip.InitialDelay = value; } }
+        public SuperToolTip(Form owner)
+        {
+            _delay.Tick += OnDelayTick;
+            _toolTip.Popup += OnPopup;
+            _toolTip.Draw += OnDraw;
+        }
+
+        public int InitialDelay { set { _delay.Interval = Math.Max(1, value); } }
         public int MaxWidth { get; set; }
-        public int ToolTipDuration { get { return _toolTip.AutoPopDelay; } set { _toolTip.AutoPopDelay = value; } }
+        // In seconds: the forms give 20.
+        public int ToolTipDuration { set { _duration = value * 1000; } }
 
         public void SetToolTip(Control control, ToolTipInfo info)
         {
+            if (!_infos.ContainsKey(control))
+            {
+                control.MouseHover += delegate { Arm(control); };
+                control.MouseLeave += delegate { _delay.Stop(); _toolTip.Hide(control); };
+            }
+            _infos[control] = info;
+            if (control.ClientRectangle.Contains(control.PointToClient(Control.MousePosition))) Arm(control);
+        }
+
+        private void Arm(Control control)
+        {
+            _target = control;
+            _delay.Stop();
+            _delay.Start();
+        }
+
+        private void OnDelayTick(object sender, EventArgs e)
+        {
+            _delay.Stop();
+            ToolTipInfo info = _infos[_target];
             string[] parts = { info.Header.Text, info.Body.Text, info.Footer.Text };
-            _toolTip.SetToolTip(control, string.Join(Environment.NewLine, Array.FindAll(parts, p => !string.IsNullOrEmpty(p))));
+            _text = string.Join(Environment.NewLine, Array.FindAll(parts, p => !string.IsNullOrEmpty(p)));
+            _backColor = info.BackColor.IsEmpty ? SystemColors.Info : info.BackColor;
+            if (_text.Length > 0) _toolTip.Show(_text, _target, 0, _target.Height + 2, _duration);
+        }
+
+        private void OnPopup(object sender, PopupEventArgs e)
+        {
+            Size text = TextRenderer.MeasureText(_text, Control.DefaultFont, new Size(MaxWidth > 0 ? MaxWidth - 10 : 1000, 0), TextFormatFlags.WordBreak);
+            e.ToolTipSize = text + new Size(10, 8);
+        }
+
+        private void OnDraw(object sender, DrawToolTipEventArgs e)
+        {
+            using (Brush back = new SolidBrush(_backColor))
+            {
+                e.Graphics.FillRectangle(back, e.Bounds);
+            }
+            e.DrawBorder();
+            Rectangle r = e.Bounds;
+            r.Inflate(-5, -4);
+            TextRenderer.DrawText(e.Graphics, _text, Control.DefaultFont, r, SystemColors.InfoText, TextFormatFlags.WordBreak);
         }
     }
 

@@ -112,7 +112,7 @@ namespace Renlenor.ApplicationData
                     control.BackColor = style.BackColor1.Color;
                     control.ForeColor = style.ForeColor.Color;
                 }
-                else if (control is LabelX)
+                else if (control is LabelX || control is DevComponents.DotNetBar.Controls.GroupPanel)
                 {
                     control.ForeColor = SchemeText;
                 }

@@ -28,6 +28,7 @@ namespace GT_Util
     public class GTButton : Button
     {
         public eButtonColor ColorTable { get; set; }
+        // The forms' designer code assigns null; the button keeps its own appearance.
         public new FlatButtonAppearance FlatAppearance { get { return base.FlatAppearance; } set { } }
     }
 
@@ -37,12 +38,19 @@ namespace GT_Util
         public bool SaveSingleSelect { get; set; }
     }
 
+    /// <summary>A PanelEx whose border sides are switched one by one.</summary>
     public class GTPanelEx : PanelEx
     {
-        public bool BorderSideBottom { get; set; }
-        public bool BorderSideLeft { get; set; }
-        public bool BorderSideRight { get; set; }
-        public bool BorderSideTop { get; set; }
+        public bool BorderSideBottom { set { SetBorderSide(eBorderSide.Bottom, value); } }
+        public bool BorderSideLeft { set { SetBorderSide(eBorderSide.Left, value); } }
+        public bool BorderSideRight { set { SetBorderSide(eBorderSide.Right, value); } }
+        public bool BorderSideTop { set { SetBorderSide(eBorderSide.Top, value); } }
+
+        private void SetBorderSide(eBorderSide side, bool on)
+        {
+            Style.BorderSide = on ? Style.BorderSide | side : Style.BorderSide & ~side;
+            Invalidate();
+        }
     }
 
     public class GTMultiColumnTreeView : Syncfusion.Windows.Forms.Tools.MultiColumnTreeView.MultiColumnTreeView

@@ -11,24 +11,17 @@ using Microsoft.SqlServer.Management.Common;
 
 namespace Microsoft.SqlServer.Management.Common
 {
-    /// <summary>One open connection to the server; statements run on it as sent.</summary>
+    /// <summary>The server's connection; statements run on it as sent.</summary>
     public class ServerConnection
     {
-        private readonly string _connectionString;
-        private SqlConnection _connection;
+        private readonly SqlConnection _connection;
 
-        public ServerConnection(string connectionString) { _connectionString = connectionString; }
-
-        public string ConnectionString { get { return _connectionString; } }
+        public ServerConnection(SqlConnection connection) { _connection = connection; }
 
         internal SqlConnection Connection
         {
             get
             {
-                if (_connection == null)
-                {
-                    _connection = new SqlConnection(_connectionString);
-                }
                 if (_connection.State != ConnectionState.Open)
                 {
                     _connection.Open();
@@ -60,15 +53,6 @@ namespace Microsoft.SqlServer.Management.Common
         public int ExecuteNonQuery(string sql) { return Command(sql).ExecuteNonQuery(); }
 
         public SqlDataReader ExecuteReader(string sql) { return Command(sql).ExecuteReader(); }
-
-        public void Disconnect()
-        {
-            if (_connection != null)
-            {
-                _connection.Dispose();
-                _connection = null;
-            }
-        }
     }
 }
 
@@ -90,23 +74,29 @@ namespace Microsoft.SqlServer.Management.Smo
         public Settings Settings { get; }
     }
 
-    /// <summary>The server's folders, read from the server's own properties.</summary>
+    /// <summary>The server's default folders, read from the server, without a trailing separator.</summary>
     public class Settings
     {
         private readonly Server _server;
         internal Settings(Server server) { _server = server; }
 
-        private string Read(string sql)
+        // Older servers lack the SERVERPROPERTY; their folders are in the instance's registry.
+        private string Read(string property, string registryValue)
         {
-            object value = _server.ConnectionContext.Command(sql).ExecuteScalar();
+            object value = _server.ConnectionContext.Command(
+                "DECLARE @v nvarchar(4000) = CONVERT(nvarchar(4000), SERVERPROPERTY(@property)); "
+                + "IF @v IS NULL EXEC master.dbo.xp_instance_regread N'HKEY_LOCAL_MACHINE', N'Software\\Microsoft\\MSSQLServer\\MSSQLServer', @value, @v OUTPUT; "
+                + "SELECT @v",
+                new SqlParameter("@property", property), new SqlParameter("@value", registryValue)).ExecuteScalar();
             return value == null || value == DBNull.Value ? string.Empty : Convert.ToString(value).TrimEnd('\\', '/');
         }
 
-        public string BackupDirectory { get { return Read("SELECT CONVERT(nvarchar(4000), SERVERPROPERTY('InstanceDefaultBackupPath'))"); } }
-        public string DefaultFile { get { return Read("SELECT CONVERT(nvarchar(4000), SERVERPROPERTY('InstanceDefaultDataPath'))"); } }
-        public string DefaultLog { get { return Read("SELECT CONVERT(nvarchar(4000), SERVERPROPERTY('InstanceDefaultLogPath'))"); } }
+        public string BackupDirectory { get { return Read("InstanceDefaultBackupPath", "BackupDirectory"); } }
+        public string DefaultFile { get { return Read("InstanceDefaultDataPath", "DefaultData"); } }
+        public string DefaultLog { get { return Read("InstanceDefaultLogPath", "DefaultLog"); } }
     }
 
+    /// <summary>The server's databases, read once and again after Refresh.</summary>
     public class DatabaseCollection : IEnumerable
     {
         private readonly Server _server;
@@ -130,6 +120,7 @@ namespace Microsoft.SqlServer.Management.Smo
             }
         }
 
+        /// <summary>The database of that name, or null.</summary>
         public Database this[string name]
         {
             get { return List.Find(d => string.Equals(d.Name, name, StringComparison.OrdinalIgnoreCase)); }
@@ -160,42 +151,43 @@ namespace Microsoft.SqlServer.Management.Smo
         public StoredProcedureCollection StoredProcedures { get; }
         public TableCollection Tables { get; }
 
-        internal string Quoted { get { return "[" + Name.Replace("]", "]]") + "]"; } }
-        internal Server Parent { get { return _server; } }
-
         /// <summary>Runs the batch in this database.</summary>
-        public DataSet ExecuteWithResults(string sql)
+        public DataSet ExecuteWithResults(string sql) { return ExecuteWithResults(sql, new SqlParameter[0]); }
+
+        internal DataSet ExecuteWithResults(string sql, params SqlParameter[] parameters)
         {
-            _server.ConnectionContext.Command("USE " + Quoted).ExecuteNonQuery();
+            SqlConnection connection = _server.ConnectionContext.Connection;
+            string previous = connection.Database;
+            connection.ChangeDatabase(Name);
             try
             {
-                return _server.ConnectionContext.ExecuteWithResults(sql);
+                return _server.ConnectionContext.ExecuteWithResults(sql, parameters);
             }
             finally
             {
-                _server.ConnectionContext.Command("USE [master]").ExecuteNonQuery();
+                connection.ChangeDatabase(previous);
             }
         }
 
         internal bool HasObject(string name, string type)
         {
-            object id = _server.ConnectionContext.Command("SELECT OBJECT_ID(@name, @type)",
-                new SqlParameter("@name", Quoted + ".[dbo].[" + name.Replace("]", "]]") + "]"),
-                new SqlParameter("@type", type)).ExecuteScalar();
-            return id != null && id != DBNull.Value;
+            object id = ExecuteWithResults("SELECT OBJECT_ID(N'dbo.' + QUOTENAME(@name), @type)",
+                new SqlParameter("@name", name), new SqlParameter("@type", type)).Tables[0].Rows[0][0];
+            return id != DBNull.Value;
         }
     }
 
     public class LogFile
     {
         private readonly Database _database;
-        private readonly string _name;
-        internal LogFile(Database database, string name) { _database = database; _name = name; }
+        private readonly int _fileId;
+        internal LogFile(Database database, int fileId) { _database = database; _fileId = fileId; }
 
         public void Shrink(int newSizeInMB, ShrinkMethod method)
         {
             string option = method == ShrinkMethod.NoTruncate ? ", NOTRUNCATE" : method == ShrinkMethod.TruncateOnly ? ", TRUNCATEONLY" : method == ShrinkMethod.EmptyFile ? ", EMPTYFILE" : "";
-            _database.ExecuteWithResults("DBCC SHRINKFILE (N'" + _name.Replace("'", "''") + "', " + newSizeInMB + option + ")");
+            _database.ExecuteWithResults("DBCC SHRINKFILE (@file, @size" + option + ")",
+                new SqlParameter("@file", _fileId), new SqlParameter("@size", newSizeInMB));
         }
     }
 
@@ -208,10 +200,8 @@ namespace Microsoft.SqlServer.Management.Smo
         {
             get
             {
-                DataRowCollection rows = _database.Parent.ConnectionContext.ExecuteWithResults(
-                    "SELECT name FROM sys.master_files WHERE database_id = DB_ID(@db) AND type = 1 ORDER BY file_id",
-                    new SqlParameter("@db", _database.Name)).Tables[0].Rows;
-                return new LogFile(_database, (string)rows[index]["name"]);
+                DataRowCollection rows = _database.ExecuteWithResults("SELECT file_id FROM sys.database_files WHERE type = 1 ORDER BY file_id").Tables[0].Rows;
+                return new LogFile(_database, (int)rows[index]["file_id"]);
             }
         }
     }
@@ -226,6 +216,8 @@ namespace Microsoft.SqlServer.Management.Smo
     {
         private readonly Database _database;
         internal StoredProcedureCollection(Database database) { _database = database; }
+
+        /// <summary>The procedure of that name in the dbo schema, or null.</summary>
         public StoredProcedure this[string name] { get { return _database.HasObject(name, "P") ? new StoredProcedure(name) : null; } }
     }
 
@@ -239,6 +231,8 @@ namespace Microsoft.SqlServer.Management.Smo
     {
         private readonly Database _database;
         internal TableCollection(Database database) { _database = database; }
+
+        /// <summary>The table of that name in the dbo schema, or null.</summary>
         public Table this[string name] { get { return _database.HasObject(name, "U") ? new Table(name) : null; } }
     }
 }

@@ -1,4 +1,7 @@
 using System;
+using System.Data.SqlClient;
+using System.IO;
+using V6DataManager;
 
 namespace Renlenor.DAL.Engagement
 {
@@ -6,26 +9,97 @@ namespace Renlenor.DAL.Engagement
     {
         PythonInstall,
         ProcedureUpgrade,
-        ArchiveFileUnlocked
+        ArchiveFileUnlocked,
+        FileUnlocked
+    }
+
+    /// <summary>Statements on an engagement database; its own tables are in Engagement.sql.</summary>
+    internal static class EngagementDatabase
+    {
+        private static string _schema;
+
+        /// <summary>The current connection of DataManager, which the caller has opened on the engagement.</summary>
+        internal static SqlConnection Current
+        {
+            get { return DataManager.GetConnection() ?? throw new InvalidOperationException("No engagement database connection is open."); }
+        }
+
+        internal static object Scalar(SqlConnection connection, string sql, params SqlParameter[] parameters)
+        {
+            using (SqlCommand cmd = new SqlCommand(sql, connection))
+            {
+                cmd.Parameters.AddRange(parameters);
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        /// <summary>Makes the event log and approval tables when the database lacks them.</summary>
+        internal static SqlConnection WithSchema(SqlConnection connection)
+        {
+            if (_schema == null)
+            {
+                _schema = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(EngagementDatabase).Assembly.Location), "DAL", "Engagement.sql"));
+            }
+            Scalar(connection, _schema);
+            return connection;
+        }
+
+        internal static bool HasEvent(string connectionString, EventIDEnum id)
+        {
+            using (SqlConnection connection = new SqlConnection(connectionString))
+            {
+                connection.Open();
+                return Convert.ToInt32(Scalar(connection, "IF OBJECT_ID(N'dbo.tblEngagement_EventLog') IS NULL SELECT 0 "
+                    + "ELSE SELECT COUNT(*) FROM dbo.tblEngagement_EventLog WHERE EventID = @id", new SqlParameter("@id", (int)id))) > 0;
+            }
+        }
     }
 
     public static class Engagement_EventLogCollection
     {
-        public static bool IsEngagementArchived(string connectionString, string packageVersion, string publishType) { throw new NotImplementedException(); }
-        public static bool IsEngagementUnlockedArchive(string connectionString) { throw new NotImplementedException(); }
+        /// <summary>Whether the engagement came in an archive package and has not been unlocked since it was archived.</summary>
+        public static bool IsEngagementArchived(string connectionString, string packageVersion, string publishType)
+        {
+            return publishType == Renlenor.Packaging.PublishType.Archive.ToString() && !IsEngagementUnlockedArchive(connectionString);
+        }
+
+        /// <summary>Whether the engagement is an archive that was unlocked for editing.</summary>
+        public static bool IsEngagementUnlockedArchive(string connectionString)
+        {
+            return EngagementDatabase.HasEvent(connectionString, EventIDEnum.ArchiveFileUnlocked);
+        }
     }
 
+    /// <summary>The file information row of the current engagement database.</summary>
     public class Renlenor_FileInfo
     {
         public Guid UnlockKey { get; private set; }
-        public static Renlenor_FileInfo Get() { throw new NotImplementedException(); }
-        public static void Update_UnlockKey(Guid key) { throw new NotImplementedException(); }
+
+        public static Renlenor_FileInfo Get()
+        {
+            object key = EngagementDatabase.Scalar(EngagementDatabase.Current, "SELECT TOP 1 UnlockKey FROM dbo.tblRenlenor_FileInfo");
+            return new Renlenor_FileInfo { UnlockKey = key == null || key == DBNull.Value ? Guid.Empty : (Guid)key };
+        }
+
+        public static void Update_UnlockKey(Guid key)
+        {
+            EngagementDatabase.Scalar(EngagementDatabase.Current, "UPDATE dbo.tblRenlenor_FileInfo SET UnlockKey = @key", new SqlParameter("@key", key));
+        }
     }
 
+    /// <summary>The event log of the current engagement database.</summary>
     public static class GTEventLog
     {
-        public static void LogEvent(EventIDEnum id) { throw new NotImplementedException(); }
-        public static void UnlockFile() { throw new NotImplementedException(); }
+        public static void LogEvent(EventIDEnum id)
+        {
+            EngagementDatabase.Scalar(EngagementDatabase.WithSchema(EngagementDatabase.Current), "INSERT INTO dbo.tblEngagement_EventLog (EventID) VALUES (@id)", new SqlParameter("@id", (int)id));
+        }
+
+        /// <summary>Records that the file was unlocked by this user.</summary>
+        public static void UnlockFile()
+        {
+            LogEvent(EventIDEnum.FileUnlocked);
+        }
     }
 }
 
@@ -33,6 +107,12 @@ namespace Renlenor.DAL.Explorer
 {
     public static class Approval
     {
-        public static void RemoveFinalSignoff(object signoff) { throw new System.NotImplementedException(); }
+        /// <summary>Removes the final sign-offs of the current engagement: all of them for null, else the given team member's.</summary>
+        public static void RemoveFinalSignoff(object teamMemberID)
+        {
+            Engagement.EngagementDatabase.Scalar(Engagement.EngagementDatabase.WithSchema(Engagement.EngagementDatabase.Current),
+                "DELETE FROM dbo.tblExplorer_Approval WHERE IsFinalSignoff = 1 AND (@member IS NULL OR TeamMemberID = @member)",
+                new System.Data.SqlClient.SqlParameter("@member", teamMemberID ?? DBNull.Value));
+        }
     }
 }

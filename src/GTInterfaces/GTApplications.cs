@@ -1,7 +1,12 @@
 namespace GTInterfaces
 {
+    /// <summary>The other programs of the suite.</summary>
     public static class GTApplications
     {
-        public static string GTTranslation2_00ProductID { get { throw new System.NotImplementedException(); } }
+        /// <summary>The product code of Voyager Translation 2.00, the key of its uninstall entry.</summary>
+        public static string GTTranslation2_00ProductID
+        {
+            get { return "{B60A0FBF-73DA-4AD8-831A-A6C51D6F7799}"; }
+        }
     }
 }

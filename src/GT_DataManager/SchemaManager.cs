@@ -1,17 +1,55 @@
 using System;
+using System.IO;
+using Renlenor.GTVB.GTSQLSMO;
+using V6DataManager;
 
 namespace GT_DataManager
 {
+    /// <summary>The schema version of the code and of its databases.</summary>
     public static class SchemaManager
     {
-        public static int CodeVersion() { throw new NotImplementedException(); }
-        public static bool ConditionallyUpgradeDatabase(string database) { throw new NotImplementedException(); }
+        public static int CodeVersion()
+        {
+            return DataManager.CodeVersion();
+        }
+
+        /// <summary>
+        /// True when the database's schema is at the code's version, with the script manager's
+        /// patch table in place. No upgrade scripts ship with this code, so an older or newer
+        /// schema can't be brought to it and gives false.
+        /// </summary>
+        public static bool ConditionallyUpgradeDatabase(string database)
+        {
+            if (GTSMO.GetDBVersion(database) != CodeVersion())
+            {
+                return false;
+            }
+            GTSMO.Query(database, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(SchemaManager).Assembly.Location), "GT_DataManager", "Patches.sql")));
+            return true;
+        }
     }
 
+    /// <summary>The patch levels of the code and of its databases.</summary>
     public static class VoyagerScriptManager
     {
-        public static int CurrentPatchVersion() { throw new NotImplementedException(); }
-        public static int DatabasePatchVersion(string database) { throw new NotImplementedException(); }
-        public static string GetDatabaseName() { throw new NotImplementedException(); }
+        // The patch level of this code: no patch scripts ship with it.
+        private const int PatchVersion = 0;
+
+        public static int CurrentPatchVersion()
+        {
+            return PatchVersion;
+        }
+
+        /// <summary>The highest patch applied to the database; 0 when none is recorded.</summary>
+        public static int DatabasePatchVersion(string database)
+        {
+            return Convert.ToInt32(GTSMO.Scalar(database, "IF OBJECT_ID(N'dbo.tblVoyager_Patches') IS NULL SELECT 0 ELSE SELECT ISNULL(MAX(PatchVersion), 0) FROM dbo.tblVoyager_Patches"));
+        }
+
+        /// <summary>The database of the current connection, or null when none is open.</summary>
+        public static string GetDatabaseName()
+        {
+            return DataManager.GetConnection() == null ? null : DataManager.GetConnection().Database;
+        }
     }
 }

@@ -1656,9 +1656,12 @@ namespace Renlenor.Packaging
 
                 Configuration config = ConfigurationManager.OpenExeConfiguration(exe);
                 sw.WriteLine("config.FilePath: " + config.FilePath);
-                foreach (ConfigurationSectionGroup csg in config.SectionGroups)
+                // Mono enumerates the group names, not the groups, and leaves a group's Name
+                // unset, so each group is looked up by its name.
+                foreach (string groupName in config.SectionGroups.Keys)
                 {
-                    if (csg.Name.ToLower() == "usersettings")
+                    ConfigurationSectionGroup csg = config.SectionGroups[groupName];
+                    if (groupName.ToLower() == "usersettings")
                     {
                         foreach (ConfigurationSection cs in csg.Sections)
                         {
@@ -1722,9 +1725,12 @@ namespace Renlenor.Packaging
 
                 Configuration config = ConfigurationManager.OpenExeConfiguration(exe);
                 sw.WriteLine("config.FilePath: " + config.FilePath);
-                foreach (ConfigurationSectionGroup csg in config.SectionGroups)
+                // Mono enumerates the group names, not the groups, and leaves a group's Name
+                // unset, so each group is looked up by its name.
+                foreach (string groupName in config.SectionGroups.Keys)
                 {
-                    if (csg.Name.ToLower() == "usersettings")
+                    ConfigurationSectionGroup csg = config.SectionGroups[groupName];
+                    if (groupName.ToLower() == "usersettings")
                     {
                         foreach (ConfigurationSection cs in csg.Sections)
                         {
@@ -2205,7 +2211,9 @@ namespace Renlenor.Packaging
                 compiler.EnableRaisingEvents = false;
 
                 compiler.StartInfo.FileName = extractingdir + "7zr.exe";
-                compiler.StartInfo.Arguments = "e -t7z \"" + VP0file + "\" -o\"" + unzipdir + "\"";
+                // The folder's trailing backslash is left out: where the arguments are split with
+                // backslash escapes, as under Mono, it would escape the closing quote.
+                compiler.StartInfo.Arguments = "e -t7z \"" + VP0file + "\" -o\"" + unzipdir.TrimEnd('\\') + "\"";
                 compiler.StartInfo.Arguments += " -y";
                 compiler.StartInfo.CreateNoWindow = true;
                 compiler.StartInfo.WorkingDirectory = unzipdir;

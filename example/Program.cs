@@ -44,7 +44,7 @@ namespace Renlenor.Packaging.Example
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("error: " + ex.Message);
+                    Console.WriteLine("error: " + ex.GetType().Name + ": " + ex.Message);
                     exitCode = 1;
                 }
                 main.Close();

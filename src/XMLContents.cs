@@ -44,21 +44,7 @@ namespace Renlenor.Packaging
         /// <summary>Reads a manifest; null when the file is missing or can't be read as one.</summary>
         public static XMLContents DeSerialize(string file)
         {
-            if (!File.Exists(file))
-            {
-                return null;
-            }
-            try
-            {
-                using (StreamReader reader = new StreamReader(file))
-                {
-                    return (XMLContents)new XmlSerializer(typeof(XMLContents)).Deserialize(reader);
-                }
-            }
-            catch (InvalidOperationException)
-            {
-                return null;
-            }
+            return (XMLContents)XMLOperations.FromXmlFile(file, typeof(XMLContents));
         }
     }
 
@@ -114,6 +100,26 @@ namespace Renlenor.Packaging
             {
                 new XmlSerializer(type).Serialize(writer, obj);
                 return writer.ToString();
+            }
+        }
+
+        /// <summary>Reads an object of the type from an XML file; null when the file is missing or can't be read as one.</summary>
+        public static object FromXmlFile(string file, Type type)
+        {
+            if (!File.Exists(file))
+            {
+                return null;
+            }
+            try
+            {
+                using (StreamReader reader = new StreamReader(file))
+                {
+                    return new XmlSerializer(type).Deserialize(reader);
+                }
+            }
+            catch (InvalidOperationException)
+            {
+                return null;
             }
         }
     }

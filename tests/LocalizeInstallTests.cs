@@ -49,6 +49,7 @@ namespace Renlenor.Packaging.Tests
             Assert.Contains("https://news.example/bulletin", config);
             string reports = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/VoyagerV" + AppData.VersionString + "/Reports/";
             Assert.True(File.Exists(reports + report));
+            File.Delete(reports + report);
             Assert.True(File.Exists(AppData.BaseFolder + "FieldInstallFiles/VIS.txt"));
         }
 

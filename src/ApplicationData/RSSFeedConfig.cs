@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Specialized;
-using System.IO;
-using System.Xml.Serialization;
 
 namespace Renlenor.ApplicationData
 {
@@ -17,21 +15,7 @@ namespace Renlenor.ApplicationData
         /// <summary>Reads RSSFeed.xml; null when the file is missing or can't be read.</summary>
         public static RSSFeedConfig DeSerialize(string file)
         {
-            if (!File.Exists(file))
-            {
-                return null;
-            }
-            try
-            {
-                using (StreamReader reader = new StreamReader(file))
-                {
-                    return (RSSFeedConfig)new XmlSerializer(typeof(RSSFeedConfig)).Deserialize(reader);
-                }
-            }
-            catch (InvalidOperationException)
-            {
-                return null;
-            }
+            return (RSSFeedConfig)Renlenor.Packaging.XMLOperations.FromXmlFile(file, typeof(RSSFeedConfig));
         }
     }
 

@@ -54,20 +54,19 @@ namespace Renlenor.Packaging.Tests
         }
 
         [Fact]
-        public void ConfigWritersLeaveAConfigWithoutTheSettingsSectionAsItIs()
+        public void RssWriterWithoutBulletinFeedsSetsOnlyTheDefaultFeed()
         {
             string exe = Path.Combine(Packages.NewFolder(), "Other.exe");
-            File.WriteAllText(exe, "");
-            string original = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n</configuration>\n";
-            File.WriteAllText(exe + ".config", original);
+            WriteExecutableWithSettings(exe);
 
             using (StreamWriter log = new StreamWriter(new MemoryStream()))
             {
-                PackageFile.SetNationalOfficeDefaultVISUserSettings("True", "web", "db", log, exe);
                 PackageFile.SetRSSFeeUserSettings("https://news.example/default", null, log, exe);
             }
 
-            Assert.DoesNotContain("news.example", File.ReadAllText(exe + ".config"));
+            string config = File.ReadAllText(exe + ".config");
+            Assert.Contains("<value>https://news.example/default</value>", config);
+            Assert.DoesNotContain("ArrayOfString", config);
         }
     }
 }

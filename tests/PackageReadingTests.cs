@@ -52,7 +52,7 @@ namespace Renlenor.Packaging.Tests
         }
 
         [Fact]
-        public void AFileThatIsNoArchiveGivesNoItems()
+        public void AFileThatIsNoArchiveGivesNoItemsAndIsLogged()
         {
             AppData.ExecutableType = VoyagerExeType.Arms_Length_Session_App;
             string file = Path.Combine(Packages.NewFolder(), "broken.vp0");
@@ -62,6 +62,7 @@ namespace Renlenor.Packaging.Tests
 
             Assert.Null(info.ItemList);
             Assert.False(info.AllowInstall);
+            Assert.Contains(file, File.ReadAllText(AppData.BaseFolder + "error.log"));
         }
 
         [Fact]

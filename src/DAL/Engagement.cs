@@ -1,6 +1,6 @@
 using System;
 using System.Data.SqlClient;
-using System.IO;
+using Renlenor.GTVB.GTSQLSMO;
 using V6DataManager;
 
 namespace Renlenor.DAL.Engagement
@@ -38,7 +38,7 @@ namespace Renlenor.DAL.Engagement
         {
             if (_schema == null)
             {
-                _schema = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(EngagementDatabase).Assembly.Location), "DAL", "Engagement.sql"));
+                _schema = GTSMO.Script("DAL", "Engagement.sql");
             }
             Scalar(connection, _schema);
             return connection;

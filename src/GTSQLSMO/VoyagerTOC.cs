@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
-using System.IO;
 using Microsoft.SqlServer.Management.Smo;
 using Renlenor.ApplicationData;
 
@@ -147,7 +146,7 @@ namespace Renlenor.GTVB.GTSQLSMO
                 return false;
             }
             GTSMO.Query("master", "DECLARE @sql nvarchar(max) = N'CREATE DATABASE ' + QUOTENAME(@name); EXEC (@sql)", new SqlParameter("@name", VersionDBName));
-            GTSMO.Query(VersionDBName, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(VoyagerTOC).Assembly.Location), "GTSQLSMO", "VoyagerTOC.sql")));
+            GTSMO.Query(VersionDBName, GTSMO.Script("GTSQLSMO", "VoyagerTOC.sql"));
             return true;
         }
     }

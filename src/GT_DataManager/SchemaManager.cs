@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Renlenor.GTVB.GTSQLSMO;
 using V6DataManager;
 
@@ -24,7 +23,7 @@ namespace GT_DataManager
             {
                 return false;
             }
-            GTSMO.Query(database, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(SchemaManager).Assembly.Location), "GT_DataManager", "Patches.sql")));
+            GTSMO.Query(database, GTSMO.Script("GT_DataManager", "Patches.sql"));
             return true;
         }
     }

@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Renlenor.ApplicationData;
+using Renlenor.GTVB.GTSQLSMO;
+using V6DataManager;
 
 namespace Renlenor.Packaging.Example
 {
@@ -47,6 +49,7 @@ namespace Renlenor.Packaging.Example
                     Console.WriteLine("error: " + ex.GetType().Name + ": " + ex.Message);
                     exitCode = 1;
                 }
+                DataManager.CloseConnection();
                 main.Close();
             };
             Application.Run(main);
@@ -73,11 +76,17 @@ namespace Renlenor.Packaging.Example
                         PublishType = info.PublishType
                     }));
                 case "publish":
-                    return "created: " + PackageFile.CreatePackageWithGui(DatabaseOps.CorrectDatabaseName(arg1));
+                    return "created: " + PackageFile.CreatePackageWithGui(OpenDatabase(arg1));
                 case "create":
                     Guid unlockKey = Guid.Empty;
                     PublishType type = (PublishType)Enum.Parse(typeof(PublishType), arg1, true);
-                    bool created = PackageFile.CommandLineCreatePackage(type, args[2], args[3], ref unlockKey, args.Count > 4 ? args[4] : null);
+                    string database = args[2];
+                    RenlenorDataBase archived = type == PublishType.Archive ? OpenDatabase(database) : null;
+                    if (archived != null)
+                    {
+                        database = archived.Name;
+                    }
+                    bool created = PackageFile.CommandLineCreatePackage(type, database, args[3], ref unlockKey, args.Count > 4 ? args[4] : null);
                     return "created: " + created + (unlockKey == Guid.Empty ? "" : ", unlock key: " + unlockKey);
                 case "archive":
                     return "action: " + PackageFile.ArchiveManager(arg1 == "admin");
@@ -91,6 +100,20 @@ namespace Renlenor.Packaging.Example
                 default:
                     return Usage;
             }
+        }
+
+        /// <summary>
+        /// Corrects the database's name and, as the product's main program does for its current
+        /// database, opens DataManager's connection on it; Main closes it after the entry point.
+        /// </summary>
+        private static RenlenorDataBase OpenDatabase(string name)
+        {
+            RenlenorDataBase database = DatabaseOps.CorrectDatabaseName(name);
+            if (database != null)
+            {
+                DataManager.GetConnection(GTSMO.BuildConnectionString(DataManager.RenlenorSQLServer, database.Name, DataManager.GetSQLUserID(), DataManager.GetSQLPassword()), true);
+            }
+            return database;
         }
 
         private static string Lines(List<string> items)

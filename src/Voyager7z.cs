@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Threading.Tasks;
 
 namespace Renlenor.Packaging
 {
@@ -19,8 +20,8 @@ namespace Renlenor.Packaging
             proc.StartInfo.RedirectStandardOutput = true;
             proc.StartInfo.RedirectStandardError = true;
             proc.Start();
-            string standardError = proc.StandardError.ReadToEndAsync().Result;
-            _output = proc.StandardOutput.ReadToEnd() + standardError;
+            Task<string> standardError = proc.StandardError.ReadToEndAsync();
+            _output = proc.StandardOutput.ReadToEnd() + standardError.Result;
             proc.WaitForExit();
             _output = "7-Zip test of " + packageFile + " (exit code " + proc.ExitCode + "):\n" + _output;
             return proc.ExitCode == 0;

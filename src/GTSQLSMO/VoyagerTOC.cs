@@ -92,10 +92,13 @@ namespace Renlenor.GTVB.GTSQLSMO
             int type = FileTypeID(database);
             // Only GTI masters (1) and national files (2) keep revisions.
             DataRow revision = type == 1 || type == 2 ? GTSMO.LatestRevision(database, GTSMO.RevisionTable(type)) : null;
+            // ModifiedTime is when the database last changed: its creation, then each new revision or publication.
             GTSMO.Query(VersionDBName,
-                "UPDATE dbo.tblVoyagerTOC_FileInfo SET FileTypeID = @type, ModifiedTime = GETDATE(), PublicationTime = @published, RevisionNumber = @revision WHERE DBName = @name; "
+                "UPDATE dbo.tblVoyagerTOC_FileInfo SET FileTypeID = @type, "
+                + "ModifiedTime = CASE WHEN EXISTS (SELECT PublicationTime, RevisionNumber EXCEPT SELECT @published, @revision) THEN GETDATE() ELSE ModifiedTime END, "
+                + "PublicationTime = @published, RevisionNumber = @revision WHERE DBName = @name; "
                 + "IF @@ROWCOUNT = 0 INSERT INTO dbo.tblVoyagerTOC_FileInfo (DBName, FileTypeID, CreationTime, ModifiedTime, PublicationTime, RevisionNumber) "
-                + "SELECT name, @type, create_date, GETDATE(), @published, @revision FROM sys.databases WHERE name = @name",
+                + "SELECT name, @type, create_date, create_date, @published, @revision FROM sys.databases WHERE name = @name",
                 new SqlParameter("@name", database), new SqlParameter("@type", type),
                 new SqlParameter("@published", revision == null ? DBNull.Value : revision["PublicationTime"]),
                 new SqlParameter("@revision", revision == null ? 0 : Convert.ToInt32(revision["RevisionNumber"])));

@@ -9,7 +9,7 @@ namespace Renlenor.Packaging.Tests
 {
     public class PackageViewerTests
     {
-        private static TreeNodeAdv FindFileNode(TreeNodeAdv parent, string file)
+        internal static TreeNodeAdv FindFileNode(TreeNodeAdv parent, string file)
         {
             foreach (TreeNodeAdv node in parent.Nodes)
             {

@@ -35,7 +35,7 @@ namespace Renlenor.Packaging.Example
             }
 
             Application.EnableVisualStyles();
-            Form main = new Form { Text = "Voyager (example host)", Width = 480, Height = 320 };
+            Form main = new Form { Text = "Example host", Width = 480, Height = 320 };
             AppData.RenlenorMain = main;
             int exitCode = 0;
             main.Shown += delegate

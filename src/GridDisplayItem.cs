@@ -6,6 +6,15 @@ namespace Renlenor.Packaging
     /// </summary>
     public class GridDisplayItem
     {
+        #region members
+
+        public readonly string Col1Text;
+        public readonly string Col2Text;
+        public readonly string Col2TipText;
+        public readonly string Type;
+
+        #endregion
+
         public GridDisplayItem(string col1Text, string col2Text, string type)
             : this(col1Text, col2Text, type, null)
         {
@@ -18,10 +27,5 @@ namespace Renlenor.Packaging
             Type = type;
             Col2TipText = col2TipText;
         }
-
-        public string Col1Text { get; }
-        public string Col2Text { get; }
-        public string Col2TipText { get; }
-        public string Type { get; }
     }
 }

@@ -8,7 +8,19 @@ namespace Renlenor.Packaging
     /// </summary>
     public class RenlenorDataBase
     {
+        #region members
+
+        public string Name;
+        public string CreationTime;
+        public string ModifiedTime;
+        public string CreatedFromDBName;
+        public string CreatedFromDBRevisionNumber;
+        public string PublicationTime;
+        public int RevisionNumber;
+        public bool Hidden;
         private readonly DataBaseType _dbType;
+
+        #endregion
 
         public RenlenorDataBase(string name, DataBaseType type)
         {
@@ -16,14 +28,10 @@ namespace Renlenor.Packaging
             _dbType = type;
         }
 
-        public string Name { get; set; }
+        #region properties
+
         public DataBaseType DBType { get { return _dbType; } }
-        public string CreationTime { get; set; }
-        public string ModifiedTime { get; set; }
-        public string CreatedFromDBName { get; set; }
-        public string CreatedFromDBRevisionNumber { get; set; }
-        public string PublicationTime { get; set; }
-        public int RevisionNumber { get; set; }
-        public bool Hidden { get; set; }
+
+        #endregion
     }
 }

@@ -13,16 +13,20 @@ namespace Renlenor.Packaging
         /// <summary>The newest package format this library writes and the viewer knows.</summary>
         public const decimal CurrentPackageVersion = 1.4M;
 
-        public XMLContentsItem[] Items { get; set; }
-        public PublishType PublishType { get; set; } = PublishType.NotSet;
-        public string Creator { get; set; }
-        public string ComputerName { get; set; }
-        public string ApplicationVersion { get; set; }
-        public string CurrentCulture { get; set; }
-        public string PackageCreationTime { get; set; }
+        #region members
+
+        public XMLContentsItem[] Items;
+        public PublishType PublishType = PublishType.NotSet;
+        public string Creator;
+        public string ComputerName;
+        public string ApplicationVersion;
+        public string CurrentCulture;
+        public string PackageCreationTime;
         /// <summary>The package format as text; older manifests carry only PackageVersion.</summary>
-        public string ContentsFileVersion { get; set; }
-        public decimal PackageVersion { get; set; } = CurrentPackageVersion;
+        public string ContentsFileVersion;
+        public decimal PackageVersion = CurrentPackageVersion;
+
+        #endregion
 
         /// <summary>
         /// Writes the manifest. No encryption scheme is known for it, so this writes the same plain
@@ -55,41 +59,45 @@ namespace Renlenor.Packaging
 
     public class XMLDatabaseItem : XMLContentsItem
     {
-        public string BackupFileName { get; set; }
-        public DBType Type { get; set; }
-        public string DisplayName { get; set; }
-        public string FullName { get; set; }
-        public Guid FileID { get; set; }
-        public Guid RevisionID { get; set; }
-        public int RevisionNumber { get; set; }
-        public bool HiddenFromUser { get; set; }
-        public string SchemaVersion { get; set; }
-        public string DatabaseVersion { get; set; }
-        public string PublishDate { get; set; }
-        public string CreatedFromDBName { get; set; }
-        public string CreatedFromDBRevisionNumber { get; set; }
-        public string CreationDate { get; set; }
-        public string ModifiedDate { get; set; }
-        public Guid UnlockKey { get; set; }
-        public string ClientName { get; set; }
-        public string CreatedFromDBPublishDate { get; set; }
-        public string CreatedFromDBFileID { get; set; }
-        public string CreatedFromDBRevisionID { get; set; }
-        public string DatabaseLanguage { get; set; }
-        public bool HasCheckouts { get; set; }
-        public bool IsArchived { get; set; }
-        public bool IsCheckout { get; set; }
+        #region members
+
+        public string BackupFileName;
+        public DBType Type;
+        public string DisplayName;
+        public string FullName;
+        public Guid FileID;
+        public Guid RevisionID;
+        public int RevisionNumber;
+        public bool HiddenFromUser;
+        public string SchemaVersion;
+        public string DatabaseVersion;
+        public string PublishDate;
+        public string CreatedFromDBName;
+        public string CreatedFromDBRevisionNumber;
+        public string CreationDate;
+        public string ModifiedDate;
+        public Guid UnlockKey;
+        public string ClientName;
+        public string CreatedFromDBPublishDate;
+        public string CreatedFromDBFileID;
+        public string CreatedFromDBRevisionID;
+        public string DatabaseLanguage;
+        public bool HasCheckouts;
+        public bool IsArchived;
+        public bool IsCheckout;
+
+        #endregion
     }
 
     public class XMLFileItem : XMLContentsItem
     {
-        public string FileName { get; set; }
-        public XMLFileItem_Type Type { get; set; }
+        public string FileName;
+        public XMLFileItem_Type Type;
     }
 
     public class XMLCommentItem : XMLContentsItem
     {
-        public string Text { get; set; }
+        public string Text;
     }
 
     public static class XMLOperations

@@ -34,10 +34,18 @@ namespace Renlenor.ApplicationData
         {
         }
 
+        #region members
+
         private static readonly Color SchemeBackground = Color.LightSteelBlue;
         private static readonly Color SchemeBackground2 = Color.FromArgb(194, 217, 247);
         private static readonly Color SchemeBorder = Color.SteelBlue;
         private static readonly Color SchemeText = Color.MidnightBlue;
+        private static VoyagerExeType _executableType;
+        private static Form _renlenorMain;
+
+        #endregion
+
+        #region properties
 
         /// <summary>The program's folder, with its trailing separator.</summary>
         public static string BaseFolder
@@ -46,10 +54,18 @@ namespace Renlenor.ApplicationData
         }
 
         /// <summary>The Voyager program running; set by the host.</summary>
-        public static VoyagerExeType ExecutableType { get; set; }
+        public static VoyagerExeType ExecutableType
+        {
+            get { return _executableType; }
+            set { _executableType = value; }
+        }
 
         /// <summary>The host's main window, owner of this library's dialogs; set by the host.</summary>
-        public static Form RenlenorMain { get; set; }
+        public static Form RenlenorMain
+        {
+            get { return _renlenorMain; }
+            set { _renlenorMain = value; }
+        }
 
         /// <summary>The code's schema version as it appears in folder and database names.</summary>
         public static string VersionString
@@ -71,6 +87,8 @@ namespace Renlenor.ApplicationData
         {
             get { return BaseFolder + "VoyagerField.exe"; }
         }
+
+        #endregion
 
         /// <summary>A schema number such as 800 as the version text "8.0.0".</summary>
         public static string GetVersionString(int schemaVersion)

@@ -9,8 +9,12 @@ namespace Renlenor.ApplicationData
     /// </summary>
     public class RSSFeedConfig
     {
-        public string DefaultRSSFeed { get; set; }
-        public StringCollection RSSBulletinFeeds { get; set; }
+        #region members
+
+        public string DefaultRSSFeed;
+        public StringCollection RSSBulletinFeeds;
+
+        #endregion
 
         /// <summary>Reads RSSFeed.xml; null when the file is missing or can't be read.</summary>
         public static RSSFeedConfig DeSerialize(string file)

@@ -28,9 +28,6 @@ namespace Renlenor.DAL
     /// <summary>The file type ids of the Voyager databases.</summary>
     public enum GT_SQLFileType
     {
-        Master = 1,
-        National = 2,
-        Engagement = 3,
         NationalOfficeMaster = 4
     }
 }

@@ -21,7 +21,7 @@ namespace Renlenor.DAL.Engagement
         /// <summary>The current connection of DataManager, which the caller has opened on the engagement.</summary>
         internal static SqlConnection Current
         {
-            get { return DataManager.GetConnection() ?? throw new InvalidOperationException("No engagement database connection is open."); }
+            get { return DataManager.GetConnection(); }
         }
 
         internal static object Scalar(SqlConnection connection, string sql, params SqlParameter[] parameters)
@@ -73,12 +73,24 @@ namespace Renlenor.DAL.Engagement
     /// <summary>The file information row of the current engagement database.</summary>
     public class Renlenor_FileInfo
     {
-        public Guid UnlockKey { get; private set; }
+        #region members
+
+        private Guid _unlockKey;
+
+        #endregion
+
+        #region properties
+
+        public Guid UnlockKey { get { return _unlockKey; } }
+
+        #endregion
 
         public static Renlenor_FileInfo Get()
         {
             object key = EngagementDatabase.Scalar(EngagementDatabase.Current, "SELECT TOP 1 UnlockKey FROM dbo.tblRenlenor_FileInfo");
-            return new Renlenor_FileInfo { UnlockKey = key == null || key == DBNull.Value ? Guid.Empty : (Guid)key };
+            Renlenor_FileInfo info = new Renlenor_FileInfo();
+            info._unlockKey = key == null || key == DBNull.Value ? Guid.Empty : (Guid)key;
+            return info;
         }
 
         public static void Update_UnlockKey(Guid key)

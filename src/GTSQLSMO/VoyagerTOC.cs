@@ -160,13 +160,13 @@ namespace Renlenor.GTVB.GTSQLSMO
         /// <summary>Whether the database was checked out from another file.</summary>
         public static bool IsFileACheckout(string database)
         {
-            return Convert.ToInt32(GTSMO.Scalar(database, "IF OBJECT_ID(N'dbo.tblCheckInOut_FileFrom') IS NULL SELECT 0 ELSE SELECT COUNT(*) FROM dbo.tblCheckInOut_FileFrom")) > 0;
+            return Convert.ToInt32(GTSMO.Scalar(database, "SELECT COUNT(*) FROM dbo.tblCheckInOut_FileFrom")) > 0;
         }
 
         /// <summary>Whether check-outs made from the database are still open (not checked in).</summary>
         public static bool DoesFileHaveCheckouts(string database)
         {
-            return Convert.ToInt32(GTSMO.Scalar(database, "IF OBJECT_ID(N'dbo.tblCheckInOut_FileTo') IS NULL SELECT 0 ELSE SELECT COUNT(*) FROM dbo.tblCheckInOut_FileTo WHERE TimestampIn IS NULL")) > 0;
+            return Convert.ToInt32(GTSMO.Scalar(database, "SELECT COUNT(*) FROM dbo.tblCheckInOut_FileTo WHERE TimestampIn IS NULL")) > 0;
         }
     }
 }

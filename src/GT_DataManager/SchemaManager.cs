@@ -13,18 +13,12 @@ namespace GT_DataManager
         }
 
         /// <summary>
-        /// True when the database's schema is at the code's version, with the script manager's
-        /// patch table in place. No upgrade scripts ship with this code, so an older or newer
-        /// schema can't be brought to it and gives false.
+        /// True when the database's schema is at the code's version. No upgrade scripts ship with
+        /// this code, so an older or newer schema can't be brought to it and gives false.
         /// </summary>
         public static bool ConditionallyUpgradeDatabase(string database)
         {
-            if (GTSMO.GetDBVersion(database) != CodeVersion())
-            {
-                return false;
-            }
-            GTSMO.Query(database, GTSMO.Script("GT_DataManager", "Patches.sql"));
-            return true;
+            return GTSMO.GetDBVersion(database) == CodeVersion();
         }
     }
 

@@ -16,26 +16,26 @@ namespace GT_Util
 
     public class GTRadioButton : RadioButton
     {
-        public eCheckBoxStyle CheckBoxStyle { get; set; }
+        public eCheckBoxStyle CheckBoxStyle;
     }
 
     public class GTTextBox : TextBox
     {
-        public ElementStyle Border { get; } = new ElementStyle();
-        public bool WatermarkEnabled { get; set; }
+        public readonly ElementStyle Border = new ElementStyle();
+        public bool WatermarkEnabled;
     }
 
     public class GTButton : Button
     {
-        public eButtonColor ColorTable { get; set; }
+        public eButtonColor ColorTable;
         // The forms' designer code assigns null; the button keeps its own appearance.
         public new FlatButtonAppearance FlatAppearance { get { return base.FlatAppearance; } set { } }
     }
 
     public class GTListView : ListView
     {
-        public ElementStyle Border { get; } = new ElementStyle();
-        public bool SaveSingleSelect { get; set; }
+        public readonly ElementStyle Border = new ElementStyle();
+        public bool SaveSingleSelect;
     }
 
     /// <summary>A PanelEx whose border sides are switched one by one.</summary>

@@ -19,11 +19,15 @@ namespace GT_Util
     /// </summary>
     public class GTGridCellTooltip
     {
-        public int Width { get; set; }
-        public string Text { get; set; }
+        #region members
+
+        public int Width;
+        public string Text;
         internal int ItemType;
         internal int GridColumn;
         internal GTVirtualGridControl Grid;
+
+        #endregion
     }
 
     /// <summary>
@@ -32,18 +36,30 @@ namespace GT_Util
     /// </summary>
     public class GTGridCellTooltipCollection
     {
+        #region members
+
         private readonly Dictionary<IconType, GTGridCellTooltip> m_Items = new Dictionary<IconType, GTGridCellTooltip>();
         private readonly ToolTip m_ToolTip = new ToolTip();
         private Control m_ShownOn;
+
+        #endregion
+
+        #region properties
 
         public GTGridCellTooltip this[IconType type]
         {
             get { return m_Items[type]; }
         }
 
+        #endregion
+
         public void AddItem(IconType type, int itemType, int gridColumn, GTVirtualGridControl grid)
         {
-            m_Items[type] = new GTGridCellTooltip { ItemType = itemType, GridColumn = gridColumn, Grid = grid };
+            GTGridCellTooltip tip = new GTGridCellTooltip();
+            tip.ItemType = itemType;
+            tip.GridColumn = gridColumn;
+            tip.Grid = grid;
+            m_Items[type] = tip;
             grid.MouseLeave += delegate { Hide(); };
         }
 
@@ -97,18 +113,13 @@ namespace GT_Util
             return image;
         }
 
-        /// <summary>Draws the image stretched into bounds, or at its own size centred in them.</summary>
+        /// <summary>Draws the image stretched into bounds; the package viewer passes naturalSize false.</summary>
         public static void DrawImage(Graphics g, Image image, Rectangle bounds, bool naturalSize)
         {
-            if (image == null || bounds.Width <= 0 || bounds.Height <= 0)
+            if (image != null && bounds.Width > 0 && bounds.Height > 0)
             {
-                return;
+                g.DrawImage(image, bounds);
             }
-            if (naturalSize)
-            {
-                bounds = new Rectangle(bounds.X + (bounds.Width - image.Width) / 2, bounds.Y + (bounds.Height - image.Height) / 2, image.Width, image.Height);
-            }
-            g.DrawImage(image, bounds);
         }
     }
 }

@@ -12,20 +12,11 @@ namespace GT_Util
         /// </summary>
         public static string GetInstallDirectoryUsingAPI(string productId)
         {
-            // A 32-bit installer writes its entry into the 32-bit view of a 64-bit Windows.
-            foreach (RegistryView view in new[] { RegistryView.Registry64, RegistryView.Registry32 })
+            using (RegistryKey entry = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + productId))
             {
-                using (RegistryKey machine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, view))
-                using (RegistryKey entry = machine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + productId))
-                {
-                    string folder = entry == null ? null : entry.GetValue("InstallLocation") as string;
-                    if (!string.IsNullOrEmpty(folder))
-                    {
-                        return folder.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
-                    }
-                }
+                string folder = entry == null ? null : entry.GetValue("InstallLocation") as string;
+                return string.IsNullOrEmpty(folder) ? string.Empty : folder.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             }
-            return string.Empty;
         }
     }
 }

@@ -21,13 +21,17 @@ namespace Renlenor.UI.GridHelper
         {
             public Guid ID;
             public int BaseWidth, MaxWidth, Width;
-            public bool Visible, Fill;
+            public bool Fill;
         }
+
+        #region members
 
         private readonly string m_FileName;
         private readonly IsolatedStorageFile m_Store;
         private readonly List<Column> m_Columns = new List<Column>();
         private readonly Dictionary<Guid, int> m_SavedWidths = new Dictionary<Guid, int>();
+
+        #endregion
 
         public GridColumns(string fileName, IsolatedStorageFile store)
         {
@@ -35,10 +39,14 @@ namespace Renlenor.UI.GridHelper
             m_Store = store;
         }
 
+        #region properties
+
         public int Count
         {
             get { return m_Columns.Count; }
         }
+
+        #endregion
 
         /// <summary>
         /// Reads the saved widths: one record per column, its id (16 bytes) and its width (Int32).
@@ -78,7 +86,12 @@ namespace Renlenor.UI.GridHelper
             {
                 width = Math.Min(savedWidth, maxWidth);
             }
-            Column column = new Column { ID = id, BaseWidth = width, Width = width, MaxWidth = maxWidth, Visible = visible, Fill = fill };
+            Column column = new Column();
+            column.ID = id;
+            column.BaseWidth = width;
+            column.Width = width;
+            column.MaxWidth = maxWidth;
+            column.Fill = fill;
             m_Columns.Insert(Math.Max(0, Math.Min(index, m_Columns.Count)), column);
         }
 
@@ -90,8 +103,14 @@ namespace Renlenor.UI.GridHelper
         /// <summary>The grid column of a column id, or -1.</summary>
         public int Get_GridIndex(Guid id)
         {
-            int index = m_Columns.FindIndex(c => c.ID.Equals(id));
-            return index < 0 ? -1 : index + 1;
+            for (int index = 0; index < m_Columns.Count; index++)
+            {
+                if (m_Columns[index].ID.Equals(id))
+                {
+                    return index + 1;
+                }
+            }
+            return -1;
         }
 
         public Guid Get_ColumnID(int gridIndex)
@@ -99,21 +118,18 @@ namespace Renlenor.UI.GridHelper
             return gridIndex >= 1 && gridIndex <= m_Columns.Count ? m_Columns[gridIndex - 1].ID : Guid.Empty;
         }
 
-        /// <summary>Gives the width the visible columns leave over to the fill columns, in order, up to their maximum.</summary>
+        /// <summary>Gives the width the columns leave over to the fill columns, in order, up to their maximum.</summary>
         public void AdjustWidths(int totalWidth)
         {
             int spare = totalWidth;
             foreach (Column column in m_Columns)
             {
                 column.Width = column.BaseWidth;
-                if (column.Visible)
-                {
-                    spare -= column.Width;
-                }
+                spare -= column.Width;
             }
             foreach (Column column in m_Columns)
             {
-                if (column.Visible && column.Fill && spare > 0)
+                if (column.Fill && spare > 0)
                 {
                     column.Width = Math.Min(column.MaxWidth, column.BaseWidth + spare);
                     spare -= column.Width - column.BaseWidth;

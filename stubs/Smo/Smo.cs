@@ -58,7 +58,7 @@ namespace Microsoft.SqlServer.Management.Common
 
 namespace Microsoft.SqlServer.Management.Smo
 {
-    public enum ShrinkMethod { Default, NoTruncate, TruncateOnly, EmptyFile }
+    public enum ShrinkMethod { NoTruncate }
 
     public class Server
     {
@@ -183,10 +183,10 @@ namespace Microsoft.SqlServer.Management.Smo
         private readonly int _fileId;
         internal LogFile(Database database, int fileId) { _database = database; _fileId = fileId; }
 
+        /// <summary>Shrinks the log file without truncating it, the one method this product uses.</summary>
         public void Shrink(int newSizeInMB, ShrinkMethod method)
         {
-            string option = method == ShrinkMethod.NoTruncate ? ", NOTRUNCATE" : method == ShrinkMethod.TruncateOnly ? ", TRUNCATEONLY" : method == ShrinkMethod.EmptyFile ? ", EMPTYFILE" : "";
-            _database.ExecuteWithResults("DBCC SHRINKFILE (@file, @size" + option + ")",
+            _database.ExecuteWithResults("DBCC SHRINKFILE (@file, @size, NOTRUNCATE)",
                 new SqlParameter("@file", _fileId), new SqlParameter("@size", newSizeInMB));
         }
     }
@@ -208,8 +208,6 @@ namespace Microsoft.SqlServer.Management.Smo
 
     public class StoredProcedure
     {
-        internal StoredProcedure(string name) { Name = name; }
-        public string Name { get; }
     }
 
     public class StoredProcedureCollection
@@ -218,13 +216,11 @@ namespace Microsoft.SqlServer.Management.Smo
         internal StoredProcedureCollection(Database database) { _database = database; }
 
         /// <summary>The procedure of that name in the dbo schema, or null.</summary>
-        public StoredProcedure this[string name] { get { return _database.HasObject(name, "P") ? new StoredProcedure(name) : null; } }
+        public StoredProcedure this[string name] { get { return _database.HasObject(name, "P") ? new StoredProcedure() : null; } }
     }
 
     public class Table
     {
-        internal Table(string name) { Name = name; }
-        public string Name { get; }
     }
 
     public class TableCollection
@@ -233,6 +229,6 @@ namespace Microsoft.SqlServer.Management.Smo
         internal TableCollection(Database database) { _database = database; }
 
         /// <summary>The table of that name in the dbo schema, or null.</summary>
-        public Table this[string name] { get { return _database.HasObject(name, "U") ? new Table(name) : null; } }
+        public Table this[string name] { get { return _database.HasObject(name, "U") ? new Table() : null; } }
     }
 }

@@ -524,13 +524,6 @@ namespace Syncfusion.Windows.Forms.Grid
             base.OnResize(e);
         }
 
-        protected override void OnMouseWheel(MouseEventArgs e)
-        {
-            base.OnMouseWheel(e);
-            EnsureLayout();
-            _vbar.Value = Math.Max(0, Math.Min(_vbar.Value - e.Delta / 40, _vbar.Maximum - _vbar.LargeChange + 1));
-        }
-
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);

@@ -59,7 +59,6 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
         internal TreeNodeAdvCollection(TreeNodeAdv owner) { _owner = owner; }
         internal List<TreeNodeAdv> List { get; } = new List<TreeNodeAdv>();
         public int Count { get { return List.Count; } }
-        public TreeNodeAdv this[int index] { get { return List[index]; } }
         public IEnumerator GetEnumerator() { return List.GetEnumerator(); }
 
         public void Add(TreeNodeAdv node)
@@ -332,9 +331,6 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
             Invalidate();
         }
 
-        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Invalidate(); }
-        protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); Invalidate(); }
-
         /// <summary>
         /// A header press raises ColumnClick; a row press selects the node, or opens or closes it
         /// on its plus/minus or on a double click.
@@ -369,33 +365,6 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
             if (column != _tipColumn)
                 _helpTip.SetToolTip(this, column?.HelpText);
             _tipColumn = column;
-        }
-
-        protected override void OnMouseWheel(MouseEventArgs e)
-        {
-            base.OnMouseWheel(e);
-            _vbar.Value = Math.Max(0, Math.Min(_vbar.Value - e.Delta / 40, _rows.Count - PageRows));
-        }
-
-        protected override bool IsInputKey(Keys keyData)
-        {
-            Keys key = keyData & Keys.KeyCode;
-            return key == Keys.Up || key == Keys.Down || key == Keys.Left || key == Keys.Right || base.IsInputKey(keyData);
-        }
-
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            base.OnKeyDown(e);
-            EnsureRows();
-            int i = _rows.IndexOf(_selected);
-            if (e.KeyCode == Keys.Up && i > 0 || e.KeyCode == Keys.Down && i + 1 < _rows.Count)
-                SelectedNode = _rows[e.KeyCode == Keys.Up ? i - 1 : i + 1];
-            else if (_selected != null && e.KeyCode == Keys.Right && _selected.HasPlusMinus)
-                _selected.Expanded = true;
-            else if (_selected != null && e.KeyCode == Keys.Left && _selected.Expanded && _selected.HasPlusMinus)
-                _selected.Expanded = false;
-            else if (_selected != null && e.KeyCode == Keys.Left && _selected.Parent != Root)
-                SelectedNode = _selected.Parent;
         }
     }
 }

@@ -119,8 +119,8 @@ namespace Renlenor.ApplicationData
         {
             foreach (Control control in controls)
             {
-                ItemStyle style = control is PanelEx ? ((PanelEx)control).Style
-                    : control is TabControlPanel ? ((TabControlPanel)control).Style : null;
+                // TabControlPanel is a PanelEx too.
+                ItemStyle style = control is PanelEx ? ((PanelEx)control).Style : null;
                 if (style != null)
                 {
                     if (style.BackColor1.Color.IsEmpty) style.BackColor1.Color = SchemeBackground;

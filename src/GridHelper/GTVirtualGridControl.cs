@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.IO.IsolatedStorage;
 using Syncfusion.Windows.Forms.Grid;
 
@@ -12,31 +11,20 @@ namespace Renlenor.UI.GridHelper
     }
 
     /// <summary>
-    /// The columns of a virtual grid, in grid order from grid column 1 (column 0 is the hidden row
-    /// header), with the widths the user saved in an isolated-storage file.
+    /// The column ids of a virtual grid, in grid order from grid column 1 (column 0 is the hidden
+    /// row header). The grid's owner gives every column's width in QueryColWidth, so no widths are
+    /// kept, saved or loaded here.
     /// </summary>
     public class GridColumns
     {
-        private class Column
-        {
-            public Guid ID;
-            public int BaseWidth, MaxWidth, Width;
-            public bool Fill;
-        }
-
         #region members
 
-        private readonly string m_FileName;
-        private readonly IsolatedStorageFile m_Store;
-        private readonly List<Column> m_Columns = new List<Column>();
-        private readonly Dictionary<Guid, int> m_SavedWidths = new Dictionary<Guid, int>();
+        private readonly List<Guid> m_Columns = new List<Guid>();
 
         #endregion
 
         public GridColumns(string fileName, IsolatedStorageFile store)
         {
-            m_FileName = fileName;
-            m_Store = store;
         }
 
         #region properties
@@ -48,25 +36,9 @@ namespace Renlenor.UI.GridHelper
 
         #endregion
 
-        /// <summary>
-        /// Reads the saved widths: one record per column, its id (16 bytes) and its width (Int32).
-        /// No file means no saved widths.
-        /// </summary>
+        /// <summary>No widths are saved, so there are none to load.</summary>
         public void LoadPreferences()
         {
-            m_SavedWidths.Clear();
-            if (!m_Store.FileExists(m_FileName))
-            {
-                return;
-            }
-            using (IsolatedStorageFileStream stream = new IsolatedStorageFileStream(m_FileName, FileMode.Open, FileAccess.Read, m_Store))
-            using (BinaryReader reader = new BinaryReader(stream))
-            {
-                while (stream.Length - stream.Position >= 20)
-                {
-                    m_SavedWidths[new Guid(reader.ReadBytes(16))] = reader.ReadInt32();
-                }
-            }
         }
 
         public void Clear()
@@ -74,25 +46,10 @@ namespace Renlenor.UI.GridHelper
             m_Columns.Clear();
         }
 
-        /// <summary>
-        /// Adds a column at index. Width is its starting (and least) width and maxWidth the most a
-        /// fill column grows to in AdjustWidths; useSavedWidth takes the width from the saved
-        /// preferences when there is one. The caption is drawn by the grid's owner.
-        /// </summary>
+        /// <summary>Adds a column at index; the sizes and the caption are the grid owner's.</summary>
         public void AddColumn(Guid id, int width, int maxWidth, bool visible, int index, bool fill, string caption, bool useSavedWidth)
         {
-            int savedWidth;
-            if (useSavedWidth && m_SavedWidths.TryGetValue(id, out savedWidth))
-            {
-                width = Math.Min(savedWidth, maxWidth);
-            }
-            Column column = new Column();
-            column.ID = id;
-            column.BaseWidth = width;
-            column.Width = width;
-            column.MaxWidth = maxWidth;
-            column.Fill = fill;
-            m_Columns.Insert(Math.Max(0, Math.Min(index, m_Columns.Count)), column);
+            m_Columns.Insert(Math.Max(0, Math.Min(index, m_Columns.Count)), id);
         }
 
         public void AddColumn(Guid id, int width, int maxWidth, bool visible, bool fill, string caption)
@@ -103,38 +60,18 @@ namespace Renlenor.UI.GridHelper
         /// <summary>The grid column of a column id, or -1.</summary>
         public int Get_GridIndex(Guid id)
         {
-            for (int index = 0; index < m_Columns.Count; index++)
-            {
-                if (m_Columns[index].ID.Equals(id))
-                {
-                    return index + 1;
-                }
-            }
-            return -1;
+            int index = m_Columns.IndexOf(id);
+            return index < 0 ? -1 : index + 1;
         }
 
         public Guid Get_ColumnID(int gridIndex)
         {
-            return gridIndex >= 1 && gridIndex <= m_Columns.Count ? m_Columns[gridIndex - 1].ID : Guid.Empty;
+            return gridIndex >= 1 && gridIndex <= m_Columns.Count ? m_Columns[gridIndex - 1] : Guid.Empty;
         }
 
-        /// <summary>Gives the width the columns leave over to the fill columns, in order, up to their maximum.</summary>
+        /// <summary>The grid's owner sizes the columns to the grid's width itself, in QueryColWidth.</summary>
         public void AdjustWidths(int totalWidth)
         {
-            int spare = totalWidth;
-            foreach (Column column in m_Columns)
-            {
-                column.Width = column.BaseWidth;
-                spare -= column.Width;
-            }
-            foreach (Column column in m_Columns)
-            {
-                if (column.Fill && spare > 0)
-                {
-                    column.Width = Math.Min(column.MaxWidth, column.BaseWidth + spare);
-                    spare -= column.Width - column.BaseWidth;
-                }
-            }
         }
     }
 }

@@ -27,12 +27,6 @@ namespace DevComponents.DotNetBar
             return color.IsEmpty ? fallback : color;
         }
 
-        protected override void OnTextChanged(EventArgs e)
-        {
-            base.OnTextChanged(e);
-            Invalidate();
-        }
-
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             Rectangle r = ClientRectangle;
@@ -304,12 +298,6 @@ namespace DevComponents.DotNetBar.Controls
         public bool DrawTitleBox { get; set; }
         public ElementStyle Style { get; } = new ElementStyle();
 
-        protected override void OnTextChanged(EventArgs e)
-        {
-            base.OnTextChanged(e);
-            Invalidate();
-        }
-
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             Color back = PanelEx.Or(Style.BackColor, BackColor);
@@ -321,12 +309,6 @@ namespace DevComponents.DotNetBar.Controls
                 e.Graphics.FillRectangle(border, 0, 0, Width, Style.BorderTopWidth);
                 e.Graphics.FillRectangle(border, 0, Height - Style.BorderBottomWidth, Width, Style.BorderBottomWidth);
             }
-        }
-
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            base.OnPaint(e);
-            TextRenderer.DrawText(e.Graphics, Text, Font, new Point(4, 3), ForeColor);
         }
     }
 }

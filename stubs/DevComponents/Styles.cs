@@ -55,9 +55,7 @@ namespace DevComponents.DotNetBar
 
     public class BackgroundColorBlend
     {
-        public BackgroundColorBlend(Color color, float position) { Color = color; Position = position; }
-        public Color Color { get; }
-        public float Position { get; }
+        public BackgroundColorBlend(Color color, float position) { }
     }
 
     public class BackgroundColorBlendCollection : System.Collections.Generic.List<BackgroundColorBlend>

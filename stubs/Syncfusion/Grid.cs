@@ -21,8 +21,7 @@ namespace Syncfusion.Windows.Forms.Grid
 
     public class GridBorder
     {
-        public GridBorder(GridBorderStyle style) { Style = style; }
-        public GridBorderStyle Style { get; }
+        public GridBorder(GridBorderStyle style) { }
     }
 
     public class GridBordersInfo

@@ -17,9 +17,7 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
 
     public class StyleNamePair
     {
-        public StyleNamePair(string name, StyleInfoBase style) { Name = name; Style = style; }
-        public string Name { get; }
-        public StyleInfoBase Style { get; }
+        public StyleNamePair(string name, StyleInfoBase style) { }
     }
 
     public class StyleNamePairCollection : List<StyleNamePair> { }
@@ -323,12 +321,6 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
                     TextRenderer.DrawText(g, c == 0 ? node.Text : item?.Text, Font, r, fore, align | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.SingleLine);
                 left += width;
             }
-        }
-
-        protected override void OnResize(EventArgs e)
-        {
-            base.OnResize(e);
-            Invalidate();
         }
 
         /// <summary>

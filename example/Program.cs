@@ -80,13 +80,11 @@ namespace Renlenor.Packaging.Example
                 case "create":
                     Guid unlockKey = Guid.Empty;
                     PublishType type = (PublishType)Enum.Parse(typeof(PublishType), arg1, true);
-                    string database = args[2];
-                    RenlenorDataBase archived = type == PublishType.Archive ? OpenDatabase(database) : null;
-                    if (archived != null)
+                    if (type == PublishType.Archive)
                     {
-                        database = archived.Name;
+                        OpenDatabase(args[2]);
                     }
-                    bool created = PackageFile.CommandLineCreatePackage(type, database, args[3], ref unlockKey, args.Count > 4 ? args[4] : null);
+                    bool created = PackageFile.CommandLineCreatePackage(type, args[2], args[3], ref unlockKey, args.Count > 4 ? args[4] : null);
                     return "created: " + created + (unlockKey == Guid.Empty ? "" : ", unlock key: " + unlockKey);
                 case "archive":
                     return "action: " + PackageFile.ArchiveManager(arg1 == "admin");

@@ -164,9 +164,9 @@ namespace Renlenor.Packaging
 								// row's values.
 								if (DateTime.Compare(creationtime, Convert.ToDateTime(ald[2])) == 0 &&
 									DateTime.Compare(modifiedtime, Convert.ToDateTime(ald[3])) == 0 &&
-									!String.IsNullOrEmpty(ald[5].ToString()) && revno <= Convert.ToInt16(ald[5]))
+									!String.IsNullOrEmpty(ald[7].ToString()) && revno <= Convert.ToInt16(ald[7]))
 								{
-									revno = Convert.ToInt16(ald[5]);
+									revno = Convert.ToInt16(ald[7]);
 									override_existing = true;
 								}
 
@@ -180,7 +180,8 @@ namespace Renlenor.Packaging
 							{
 								creationtime = Convert.ToDateTime(ald[2]);
 								modifiedtime = Convert.ToDateTime(ald[3]);
-								revno = Convert.ToInt16(ald[5]);
+								if (!String.IsNullOrEmpty(ald[7].ToString()))
+									revno = Convert.ToInt16(ald[7]);
 								latestdb = DatabaseOps.GenerateRenlenorDatabase(latestdbname);
 							}
 						}

@@ -21,8 +21,10 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Security.Principal;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
@@ -422,6 +424,10 @@ namespace Renlenor.Packaging
                         processfinished = false;
                         Trace.WriteLine("Begin compress - " + System.DateTime.Now.ToString());
                         proc.Start();
+                        // Both outputs are read while the compressor runs, so a full pipe cannot
+                        // stop it before it exits.
+                        Task<string> errorRead = proc.StandardError.ReadToEndAsync();
+                        Task<string> outputRead = proc.StandardOutput.ReadToEndAsync();
                         // Polls a flag set by the Exited handler instead of WaitForExit so the UI
                         // thread keeps pumping messages and the progress bar keeps moving;
                         // processfinished must be reset before Start or a previous run would end
@@ -433,13 +439,12 @@ namespace Renlenor.Packaging
                             ProgressBarEngine.Step();
                         }
                         Trace.WriteLine("End compress - " + System.DateTime.Now.ToString());
-                        // The compressor has exited, so the redirected streams can be drained
-                        // without blocking; the exit code is read before them.
+                        // The compressor has exited; the exit code is read before its outputs.
                         int errorLevel = proc.ExitCode;
                         string errorOutput = null;
                         string standardOutput = null;
-                        errorOutput = proc.StandardError.ReadToEnd();
-                        standardOutput = proc.StandardOutput.ReadToEnd();
+                        errorOutput = errorRead.Result;
+                        standardOutput = outputRead.Result;
 
                         Voyager7z z = new Voyager7z();
                         // Exit code alone is not trusted; the archive is also checked after
@@ -484,9 +489,8 @@ namespace Renlenor.Packaging
                             if (File.Exists(sPackageFileName) && File.Exists(XMLOutputFile))
                             {
                                 // Strips the extension to build the sidecar XML name, e.g. "X.VPA"
-                                // becomes "X.xml". Replace removes every occurrence of that
-                                // extension text, not only the last one.
-                                string sXML = sPackageFileName.Replace(sPackageFileName.Substring(sPackageFileName.LastIndexOf(".")), string.Empty);
+                                // becomes "X.xml".
+                                string sXML = sPackageFileName.Substring(0, sPackageFileName.LastIndexOf("."));
                                 sXML += ".xml";
                                 try
                                 {
@@ -514,7 +518,7 @@ namespace Renlenor.Packaging
                         // Removes the temp directory created from GetTempFileName, including
                         // anything left in it.
                         Directory.Delete(tempdir, true);
-                        if (errorLevel == 0)
+                        if (_bPackageCreationSucessfull)
                             pi.PostCreatePackageOps();
 
                         if (File.Exists(sPackageFileName))
@@ -539,8 +543,8 @@ namespace Renlenor.Packaging
                         }
 
                         // Install packages start a new revision of the source database only after
-                        // the package has been written.
-                        if (pi.PublishType == PublishType.Engagement_Install || pi.PublishType == PublishType.National_Install)
+                        // the package has been written and checked.
+                        if (_bPackageCreationSucessfull && (pi.PublishType == PublishType.Engagement_Install || pi.PublishType == PublishType.National_Install))
                         {
                             GTSMO.NewRevision(pi.SelectedDatabase.Name);
                         }
@@ -608,8 +612,7 @@ namespace Renlenor.Packaging
         public static bool CommandLineCreatePackage(PublishType pt, string sDB, string vp0filename, ref Guid unlockKey, string sComment)
         {
             bool bCreatedPackageSuccess = CommandLineCreatePackage(pt, sDB, vp0filename, sComment, CompressionRate.NormalCompression);
-            // Only archive packages set _unlockKey; for other types this returns whatever value an
-            // earlier archive run left behind.
+            // Only archive packages set _unlockKey; for other types it stays empty.
             unlockKey = _unlockKey;
             return bCreatedPackageSuccess;
         }
@@ -619,6 +622,7 @@ namespace Renlenor.Packaging
             try
             {
                 _bPackageCreationSucessfull = false;
+                _unlockKey = Guid.Empty;
                 RenlenorDataBase cdb = null;
                 switch (pt)
                 {
@@ -662,10 +666,15 @@ namespace Renlenor.Packaging
                     t.SetApartmentState(ApartmentState.STA);
                     Cursor currentCursor = Cursor.Current;
                     Cursor.Current = Cursors.WaitCursor;
-                    object[] packageThreadParameters = new object[2] { pi, false };
+                    object[] packageThreadParameters = new object[3] { pi, false, null };
                     t.Start(packageThreadParameters);
                     t.Join();
                     Cursor.Current = currentCursor;
+                    // An exception of the creation thread is raised again here, for the caller.
+                    if (packageThreadParameters[2] != null)
+                    {
+                        ExceptionDispatchInfo.Capture((Exception)packageThreadParameters[2]).Throw();
+                    }
                 }
                 else
                 {
@@ -683,7 +692,8 @@ namespace Renlenor.Packaging
         }
 
         /// <summary>
-        /// Thread entry point; expects object[] { PublishInfo, bool gui } and casts without checks.
+        /// Thread entry point; expects object[] { PublishInfo, bool gui, null } and casts without
+        /// checks. An exception is left in the third slot for the starting thread.
         /// </summary>
         private static void CreatePackage(object obj)
         {
@@ -692,7 +702,14 @@ namespace Renlenor.Packaging
             PublishInfo pi = (PublishInfo)thrdParams[0];
             bool bGui = Convert.ToBoolean(thrdParams[1]);
 
-            CreatePackage(pi, bGui);
+            try
+            {
+                CreatePackage(pi, bGui);
+            }
+            catch (Exception ex)
+            {
+                thrdParams[2] = ex;
+            }
         }
 
         #endregion
@@ -867,6 +884,7 @@ namespace Renlenor.Packaging
                         PackageDatabaseItem pdi = (PackageDatabaseItem)pi;
 
                         bNeedsUpgrade = false;
+                        bShowUpgradeWarning = false;
                         decimal currentVersion = 0;
                         // Packages older than version 1.2 carry no usable publish date, so
                         // bIsPublished keeps its value from the previous database item.
@@ -906,9 +924,6 @@ namespace Renlenor.Packaging
                                 {
                                     bNeedsUpgrade = true;
                                 }
-                                // bShowUpgradeWarning is only assigned when the schema is older,
-                                // so an equal-schema item after an older one inherits the previous
-                                // item's value.
                                 bShowUpgradeWarning = bNeedsUpgrade
                                                     || pi.Type == DBType.Engagement.ToString();
                                 bShowUpgradeWarning = bShowUpgradeWarning && pt != PublishType.Guest_Archive;

@@ -134,9 +134,8 @@ namespace Renlenor.Packaging {
             try {
                 string tempfile = _installInfo.VP0FileName;
                 // Swaps the last extension for ".xml", so "C:\pkg\a.vp0" becomes "C:\pkg\a.xml".
-                // Replace removes every occurrence of that suffix text, not only the final one. A
-                // name with no dot makes LastIndexOf return -1, and Substring then throws.
-                _externalContentsFile = tempfile.Replace(tempfile.Substring(tempfile.LastIndexOf(".")), string.Empty) + ".xml";
+                // A name with no dot makes LastIndexOf return -1, and Substring then throws.
+                _externalContentsFile = tempfile.Substring(0, tempfile.LastIndexOf(".")) + ".xml";
                 // An existing sidecar file is reused as it is and is never regenerated.
                 if(File.Exists(_externalContentsFile)) {
                     return ReturnCode.Success;
@@ -173,8 +172,9 @@ namespace Renlenor.Packaging {
                     externalProcess.EnableRaisingEvents = false;
                     externalProcess.StartInfo.FileName = _appBasefolder + "7zr.exe";
                     // 7-Zip's "e" command extracts without paths, so a contents file in a
-                    // subfolder still lands directly in the temp folder.
-                    externalProcess.StartInfo.Arguments = "e -t7z \"" + _installInfo.VP0FileName + "\" -o\"" + fname + "\"";
+                    // subfolder still lands directly in the temp folder; "-y" overwrites files of
+                    // the same name instead of asking.
+                    externalProcess.StartInfo.Arguments = "e -t7z \"" + _installInfo.VP0FileName + "\" -o\"" + fname + "\" -y";
                     externalProcess.StartInfo.CreateNoWindow = true;
                     externalProcess.StartInfo.WorkingDirectory = fname;
                     externalProcess.StartInfo.UseShellExecute = false;
@@ -183,9 +183,11 @@ namespace Renlenor.Packaging {
                     // The exit code is not checked. A failed extraction shows up only as the
                     // missing contents file below.
                     externalProcess.WaitForExit();
+                    externalProcess.Dispose();
 
                     string contentsFile = fname + "\\" + _defaultContentsFileName;
                     if(!File.Exists(contentsFile)) {
+                        Directory.Delete(fname, true);
                         return ReturnCode.InternalContentsFileMissing;
                     }
 
@@ -194,6 +196,7 @@ namespace Renlenor.Packaging {
                     File.Copy(contentsFile, _externalContentsFile);
 
                     _xmlContents = XMLContents.DeSerialize(contentsFile);
+                    Directory.Delete(fname, true);
                     if(_xmlContents == null) {
                         return ReturnCode.CouldNotCreatePropertiesFromContentsFile;
                     }
@@ -225,13 +228,14 @@ namespace Renlenor.Packaging {
             }
         }
         /// <summary>
-        /// The sidecar XML is required. It is deleted after an optional rebuild and before the
-        /// stream is attached. A later NTFS failure therefore leaves no sidecar behind.
+        /// The sidecar XML is required. It is deleted once the package holds its contents: after a
+        /// rebuild, or once the stream is attached. A standard download on a drive without
+        /// streams keeps it.
         /// </summary>
         public ReturnCode LoadContentsFileFromFTP() {
             try {
                 string tempfile = _installInfo.VP0FileName;
-                _externalContentsFile = tempfile.Replace( tempfile.Substring( tempfile.LastIndexOf(".") ) , string.Empty )+".xml";
+                _externalContentsFile = tempfile.Substring( 0, tempfile.LastIndexOf(".") )+".xml";
                 if(!File.Exists(_externalContentsFile)) {
                     return ReturnCode.ContentsFileMissing;
                 }
@@ -250,9 +254,11 @@ namespace Renlenor.Packaging {
                     }
                 }
 
-                // Deleting before the drive check means a rerun on a non-NTFS path returns
-                // ContentsFileMissing.
-                File.Delete(_externalContentsFile);
+                // A rebuilt package holds the sidecar's contents, so the sidecar goes; a rerun on a
+                // non-NTFS path then returns ContentsFileMissing.
+                if(!_executeType.Equals(FTPType.Standard)) {
+                    File.Delete(_externalContentsFile);
+                }
 
                 bool exceptionCase = false;
                 if(Path.IsPathRooted(_installInfo.VP0FileName) && !_installInfo.VP0FileName.StartsWith("\\")) {
@@ -262,6 +268,7 @@ namespace Renlenor.Packaging {
                             , typeof(XMLContents));
                         NTFSFile winFile = new NTFSFile();
                         winFile.AddXMLContentsStream(tempfile, xmlContents);
+                        File.Delete(_externalContentsFile);
                         exceptionCase = true;
                     }
                 }
@@ -279,7 +286,8 @@ namespace Renlenor.Packaging {
         /// <summary>
         /// Extracts the archive, replaces its contents file with the sidecar XML, repacks it in the
         /// temp folder and swaps it in for the original. The original is kept as a timestamped
-        /// backup.
+        /// backup until the new archive is in place; then the temp folder goes. A failed
+        /// extraction or repack leaves the original as it is.
         /// </summary>
         private ReturnCode RefreshInnerContentsFile() {
             if(!File.Exists(_externalContentsFile)) {
@@ -298,13 +306,20 @@ namespace Renlenor.Packaging {
             Process externalProcess = new Process();
             externalProcess.EnableRaisingEvents = false;
             externalProcess.StartInfo.FileName = _appBasefolder + "7zr.exe";
-            externalProcess.StartInfo.Arguments = "e -t7z \"" + _installInfo.VP0FileName + "\" -o\"" + fname + "\"";
+            // "x" keeps the folders, so the files are repacked where they were.
+            externalProcess.StartInfo.Arguments = "x -t7z \"" + _installInfo.VP0FileName + "\" -o\"" + fname + "\"";
             externalProcess.StartInfo.CreateNoWindow = true;
             externalProcess.StartInfo.WorkingDirectory = fname;
             externalProcess.StartInfo.UseShellExecute = false;
             externalProcess.Start();
 
             externalProcess.WaitForExit();
+            bool extracted = externalProcess.ExitCode == 0;
+            externalProcess.Dispose();
+            if(!extracted) {
+                Directory.Delete(fname, true);
+                return ReturnCode.UnexpectedError;
+            }
 
             string contentsFile = fname + "\\" + _defaultContentsFileName;
             if(File.Exists(contentsFile)) {
@@ -317,10 +332,10 @@ namespace Renlenor.Packaging {
             string fileNames = string.Empty;
             DirectoryInfo dInfo = new DirectoryInfo(fname);
 
-            FileInfo[] result = dInfo.GetFiles();
-            foreach(FileInfo fInfo in result) {
-                // Builds one include switch per extracted top-level file, for example '
-                // -i!"Contents.XML" -i!"a.dll"'. Any subdirectories are not repacked.
+            FileSystemInfo[] result = dInfo.GetFileSystemInfos();
+            foreach(FileSystemInfo fInfo in result) {
+                // Builds one include switch per extracted top-level file or folder, for example '
+                // -i!"Contents.XML" -i!"bin"'. A folder is repacked with its contents.
                 fileNames += " -i!\""+fInfo.Name+"\"";
             }
 
@@ -337,16 +352,23 @@ namespace Renlenor.Packaging {
             externalProcess.StartInfo.UseShellExecute = false;
             externalProcess.Start();
             externalProcess.WaitForExit();
+            bool repacked = externalProcess.ExitCode == 0;
+            externalProcess.Dispose();
+            if(!repacked) {
+                Directory.Delete(fname, true);
+                return ReturnCode.UnexpectedError;
+            }
 
             string newVP0File = fname + "\\" + newVP0FileName;
             // "hh" is a 12-hour clock, so backups made at 1 AM and 1 PM on the same day in the
             // same second share a name. The backup stays in the temp folder beside the new
-            // archive.
+            // archive until the new archive has replaced the original.
             File.Copy(_installInfo.VP0FileName, newVP0File + "." + DateTime.Now.ToString("yyyyMMddhhmmss") + ".BackupOfOriginalVP0");
             // The delete comes before the copy because File.Copy does not overwrite. If the copy
             // fails, the original file is gone and only the backup remains.
             File.Delete(_installInfo.VP0FileName);
             File.Copy(newVP0File, _installInfo.VP0FileName);
+            Directory.Delete(fname, true);
 
             return ReturnCode.Success;
             #endregion

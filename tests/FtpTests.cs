@@ -33,10 +33,10 @@ namespace Renlenor.Packaging.Tests
         public void DownloadRebuildsThePackageWithTheSidecarAndRemovesIt()
         {
             AppData.ExecutableType = VoyagerExeType.Arms_Length_Session_App;
-            string package = Packages.Make(Packages.NewFolder(), "download", PublishType.Engagement_Support, null, Packages.File("a.txt"));
+            string package = Packages.Make(Packages.NewFolder(), "download", PublishType.Engagement_Support, null, Packages.File("a.txt"), Packages.File("docs/b.txt"));
             new Ftp(package, Ftp.FTPAction.Upload, Ftp.FTPType.ExtractIfPropertiesMissing);
             XMLContents sidecar = XMLContents.DeSerialize(Sidecar(package));
-            ((XMLCommentItem)sidecar.Items[1]).Text = "changed before download";
+            ((XMLCommentItem)sidecar.Items[2]).Text = "changed before download";
             sidecar.SerializeWithoutEncryption(Sidecar(package));
 
             Ftp download = new Ftp(package, Ftp.FTPAction.Download, Ftp.FTPType.RebuildPackage);
@@ -46,6 +46,27 @@ namespace Renlenor.Packaging.Tests
             InstallInfo rebuilt = new InstallInfo(package, true);
             Assert.Equal("changed before download", rebuilt.Comment);
             Assert.Equal("a.txt", ((PackageItem)rebuilt.ItemList[0]).DisplayName);
+            string extracted = Packages.NewFolder();
+            Packages.SevenZip("x \"" + package + "\" -o\"" + extracted + "\"");
+            Assert.Equal("payload of docs/b.txt", File.ReadAllText(Path.Combine(extracted, "docs", "b.txt")));
+        }
+
+        [Fact]
+        public void DownloadKeepsThePackageAndTheSidecarWhereNothingTakesThem()
+        {
+            string package = Packages.Make(Packages.NewFolder(), "kept", PublishType.Engagement_Support, null, Packages.File("a.txt"));
+            new Ftp(package, Ftp.FTPAction.Upload, Ftp.FTPType.ExtractIfPropertiesMissing);
+
+            Assert.Equal(Ftp.ReturnCode.FileTypeNotNTFS, new Ftp(package, Ftp.FTPAction.Download, Ftp.FTPType.Standard).RetCode);
+            Assert.True(File.Exists(Sidecar(package)));
+
+            byte[] whole = File.ReadAllBytes(package);
+            byte[] broken = new byte[whole.Length / 2];
+            System.Array.Copy(whole, broken, broken.Length);
+            File.WriteAllBytes(package, broken);
+            Assert.Equal(Ftp.ReturnCode.UnexpectedError, new Ftp(package, Ftp.FTPAction.Download, Ftp.FTPType.RebuildPackage).RetCode);
+            Assert.Equal(broken, File.ReadAllBytes(package));
+            Assert.True(File.Exists(Sidecar(package)));
         }
 
         [Fact]

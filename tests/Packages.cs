@@ -45,6 +45,7 @@ namespace Renlenor.Packaging.Tests
                 string payload = item is XMLFileItem ? ((XMLFileItem)item).FileName : ((XMLDatabaseItem)item).BackupFileName;
                 if (payload != leftOut)
                 {
+                    Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(work, payload)));
                     System.IO.File.WriteAllText(Path.Combine(work, payload), "payload of " + payload);
                 }
             }

@@ -216,10 +216,8 @@ namespace Renlenor.Packaging
         {
             Guid returnVal = Guid.Empty;
 
-            // The extension is dropped by replacing its text everywhere in the path, not just at
-            // the end, so a path like "a.vp0\b.vp0" loses both occurrences. "C:\x\pkg.VP0" becomes
-            // "C:\x\pkg.xml".
-            String sXMLFilePath = this.VP0FileName.Replace(this.VP0FileName.Substring(this.VP0FileName.LastIndexOf(".")), string.Empty) + ".xml";
+            // Only the last extension is dropped: "C:\x\pkg.VP0" becomes "C:\x\pkg.xml".
+            String sXMLFilePath = this.VP0FileName.Substring(0, this.VP0FileName.LastIndexOf(".")) + ".xml";
             try
             {
                 this.Reset();
@@ -260,6 +258,7 @@ namespace Renlenor.Packaging
                     proc7z.StartInfo.UseShellExecute = false;
                     proc7z.Start();
                     proc7z.WaitForExit();
+                    proc7z.Dispose();
                     proc7z = null;
 
                     // Get the XMLfile
@@ -269,6 +268,7 @@ namespace Renlenor.Packaging
                         this._xmlContents = Renlenor.Packaging.XMLContents.DeSerialize(sContentsFile);
                         bFileExists = true;
                     }
+                    Directory.Delete(tempExtractionDir, true);
                 }
                 if (bFileExists)
                 {
@@ -288,9 +288,10 @@ namespace Renlenor.Packaging
         {
             bool bFileExists = false;
             bool bWriteToXMLFile = false;
+            bool bWriteToStream = false;
             // The companion .xml path is built the same way as in _getUnlockKey, so the key
             // written here is where that method looks for it.
-            String sXMLFilePath = this.VP0FileName.Replace(this.VP0FileName.Substring(this.VP0FileName.LastIndexOf(".")), string.Empty) + ".xml";
+            String sXMLFilePath = this.VP0FileName.Substring(0, this.VP0FileName.LastIndexOf(".")) + ".xml";
             try
             {
 
@@ -299,6 +300,8 @@ namespace Renlenor.Packaging
                 if (this._xmlContents != null)
                 {
                     bFileExists = true;
+                    // The stream is read first by _getUnlockKey, so the key goes there too.
+                    bWriteToStream = true;
                 }
 
                 //Attempt 2, check vp0.xml file.
@@ -330,6 +333,7 @@ namespace Renlenor.Packaging
                     proc7z.StartInfo.UseShellExecute = false;
                     proc7z.Start();
                     proc7z.WaitForExit();
+                    proc7z.Dispose();
                     // Get the XMLfile
                     String sContentsFile = tempExtractionDir + "\\Contents.XML";
                     if (File.Exists(sContentsFile))
@@ -343,6 +347,7 @@ namespace Renlenor.Packaging
                         // one XMLDatabaseItem or the cast below fails.
                         this._xmlContents = new XMLContents();
                     }
+                    Directory.Delete(tempExtractionDir, true);
                 }
                 //SET UNLOCK GUID
                 ((XMLDatabaseItem)this._xmlContents.Items[0]).UnlockKey = ArchiveUnlockKey;
@@ -351,6 +356,11 @@ namespace Renlenor.Packaging
                     File.Delete(sXMLFilePath);
                 }
                 this._xmlContents.SerializeWithoutEncryption(sXMLFilePath);
+                if (bWriteToStream)
+                {
+                    NTFSFile ntfs = new NTFSFile();
+                    ntfs.AddXMLContentsStream(VP0FileName, XMLOperations.ToXml(this._xmlContents, typeof(XMLContents)));
+                }
             }
             catch (Exception)
             {
@@ -412,7 +422,7 @@ namespace Renlenor.Packaging
                         PackageItem item = new PackageDatabaseItem();
                         (item as PackageDatabaseItem).renlenorDataBase = renlenorDataBase;
                         item.Type = db.Type.ToString();
-                        (item as PackageDatabaseItem).DisplayThisItem = db.HiddenFromUser;
+                        (item as PackageDatabaseItem).DisplayThisItem = !db.HiddenFromUser;
                         (item as PackageDatabaseItem).IncludeInOperation = true;
                         item.Checked = true;
                         (item as PackageDatabaseItem).BackupFileName = db.BackupFileName;
@@ -592,11 +602,12 @@ namespace Renlenor.Packaging
 
             ProgressBarEngine.EndIndefinate();
 
-            // The package is cleared when it may not be installed or could not be read, but this
-            // method still returns true.
+            // The package is cleared, and false returned, when it may not be installed or could
+            // not be read.
             if (!this._allowInstall || iRC == -1)
             {
                 Reset();
+                return false;
             }
 
             return true;
@@ -632,12 +643,11 @@ namespace Renlenor.Packaging
                     // True only when the package was read; the package may still have been cleared
                     // just below because install is not allowed.
                     returnValue = (iRC == 0) ? true : false;
-                }
-                // Reset also runs when the dialog is cancelled, because iRC stays -1, so
-                // cancelling drops any package loaded earlier.
-                if (!(this._allowInstall) || iRC == -1)
-                {
-                    Reset();
+                    // A cancelled dialog keeps any package loaded earlier.
+                    if (!(this._allowInstall) || iRC == -1)
+                    {
+                        Reset();
+                    }
                 }
                 return returnValue;
             }
@@ -778,8 +788,9 @@ namespace Renlenor.Packaging
                     iValue = 0;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Log.Error(ex.ToString());
             }
             return iValue;
         }

@@ -27,6 +27,7 @@ namespace Renlenor.Packaging.Tests
             Assert.Equal(database.BackupFileName, databaseItem.BackupFileName);
             Assert.Equal(DataBaseType.Engagement, databaseItem.renlenorDataBase.DBType);
             Assert.Equal(3, databaseItem.renlenorDataBase.RevisionNumber);
+            Assert.True(databaseItem.DisplayThisItem);
             Assert.Equal("notes.txt", Assert.IsType<PackageFileItem>(info.ItemList[1]).DisplayName);
             Assert.Same(info.ItemList, info.InstallItemList);
             Assert.True(info.ReadyToInstall());

@@ -1539,7 +1539,7 @@ namespace Renlenor.Packaging
                         FillDBList_NationalCustom();
                         break;
                     case PublishType.Engagement_Custom:
-                        FillDBList_GTICustom();
+                        FillDBList_EngagementCustom();
                         break;
                     case PublishType.CheckOut:
                     case PublishType.CheckIn:
@@ -1612,6 +1612,7 @@ namespace Renlenor.Packaging
         {
             try
             {
+                _alDBPublishList.Clear();
                 foreach (PackageDatabaseItem pi in _alDatabaseItems)
                 {
                     pi.DisplayThisItem = true;
@@ -1663,7 +1664,9 @@ namespace Renlenor.Packaging
         {
             try
             {
-                // The .mpr file is added only when a name was found or browsed.
+                // The .mpr file is added only when a name was found or browsed, to a list
+                // cleared first, so refilling adds it once.
+                this._alFilePublishList.Clear();
                 if (!string.IsNullOrEmpty(this.TranslationDatabaseMprName))
                 {
                     PackageFileItem pfi = new PackageFileItem();
@@ -1689,6 +1692,7 @@ namespace Renlenor.Packaging
                 foreach (PackageDatabaseItem pi in _alDatabaseItems)
                 {
                     pi.DisplayThisItem = true;
+                    pi.IncludeInOperation = false;
                     if (IsSelectedDatabase(pi.renlenorDataBase.Name) || alfamily.Contains(pi.renlenorDataBase.Name))
                     {
                         pi.IncludeInOperation = true;
@@ -1796,6 +1800,7 @@ namespace Renlenor.Packaging
         {
             try
             {
+                this._alDBPublishList.Clear();
                 foreach (PackageDatabaseItem pi in _alDatabaseItems)
                 {
                     pi.DisplayThisItem = false;

@@ -453,9 +453,10 @@ namespace Renlenor.Packaging
 			// This will popup a search window top find a valid
 			// database in the packages folder.
 			//-------------------------------------------------------
+            frmPackageViewer frmPV = null;
             try
             {
-                frmPackageViewer frmPV = new frmPackageViewer();
+                frmPV = new frmPackageViewer();
                 if (frmPV.ShowDialog(AppData.RenlenorMain) == DialogResult.OK)
                 {
                     ArrayList PackageFileItems = frmPV.PackageItems;
@@ -594,6 +595,14 @@ namespace Renlenor.Packaging
             {
                 throw ex;
             }
+            finally
+            {
+                // A cancelled or failed browse disposes the viewer here.
+                if (frmPV != null)
+                {
+                    frmPV.Dispose();
+                }
+            }
         }
 		
 		//----------------------------------------------------------------
@@ -668,7 +677,7 @@ namespace Renlenor.Packaging
                 case PackageFile.UnlockedArchiveAction.Cancel:
                     if (_unlockKey.Equals(Guid.Empty))
                     {
-                        MessageBoxEx.Show(Translator.TranslateString("MSG_UNLOCK_KEY_ALREADY_EXISTS"), _ArchiveManagerTitle);
+                        MessageBoxEx.Show(Translator.TranslateString("MSG_UNLOCK_KEY_DOES_NOT_EXISTS"), _ArchiveManagerTitle);
                         return;
                     }
 
@@ -842,6 +851,8 @@ namespace Renlenor.Packaging
 				}
 			}
 
+			FBD.Dispose();
+
 			if (fileMoved)
 			{
 				fInfo.MoveTo(dstFile);
@@ -878,19 +889,16 @@ namespace Renlenor.Packaging
 		//----------------------------------------------------------
 		private void InsertUnlockKey(Guid key)
 		{
-			// The field is updated before the write is attempted, so it holds the new key even if
-			// the write fails.
-			_unlockKey = key;
-			
 			//-------------------------------------------------------
 			// Insert new unlock key into package archive file.
 			//-------------------------------------------------------
 			ProgressBarEngine.BeginIndefinate(Translator.TranslateString("UPDATING_ARCHIVE_FILE"));
 			
 			Ftp importFtp = null;
+			string errorText = string.Empty;
 
-			// Any exception while writing or rebuilding is swallowed. importFtp then stays null,
-			// and the error box below shows only the generic message.
+			// An exception while writing or rebuilding is logged. importFtp then stays null,
+			// and the error box below shows the exception's message.
 			try
 			{
 				InstallInfo dummyInfo = new InstallInfo(_VP0File, ref key, 
@@ -901,7 +909,11 @@ namespace Renlenor.Packaging
 				importFtp = new Ftp(VP0File, Ftp.FTPAction.Download, Ftp.FTPType.RebuildPackage);
 
 			}
-			catch{}
+			catch (Exception ex)
+			{
+				errorText = ex.Message;
+				DB_Translation.Log.Error(ex.ToString());
+			}
 			finally
 			{
 				ProgressBarEngine.EndIndefinate();
@@ -909,6 +921,9 @@ namespace Renlenor.Packaging
 
 			if (importFtp != null && importFtp.RetCode.Equals(Ftp.ReturnCode.Success))
 			{
+				// The field holds the new key only once it has been written.
+				_unlockKey = key;
+
 				// Reporting depends on the action that called this. Open passes through here with
 				// nothing to show.
 				switch(_archiveAction)
@@ -962,7 +977,7 @@ namespace Renlenor.Packaging
 			else
 			{
 				MessageBoxEx.Show(Translator.TranslateString("MSG_ERROR")
-					+ " " + (importFtp != null ? importFtp.ReturnText : string.Empty), _ArchiveManagerTitle);
+					+ " " + (importFtp != null ? importFtp.ReturnText : errorText), _ArchiveManagerTitle);
 				return;
 			}
 		}
@@ -973,8 +988,15 @@ namespace Renlenor.Packaging
 		private void OpenUnlockedArchive()
 		{
 			ProgressBarEngine.BeginIndefinate(TranslationHandler.TranslateString(this.GetType(), "MsgExaminePackage"));
-			InstallInfo installInfo = new InstallInfo(_VP0File, true);
-			ProgressBarEngine.EndIndefinate();
+			InstallInfo installInfo = null;
+			try
+			{
+				installInfo = new InstallInfo(_VP0File, true);
+			}
+			finally
+			{
+				ProgressBarEngine.EndIndefinate();
+			}
 
             PackageFile.InstallMethodArgs iMeth = new PackageFile.InstallMethodArgs();
             iMeth.VP0file = installInfo.VP0FileName;

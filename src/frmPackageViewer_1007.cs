@@ -667,6 +667,9 @@ namespace Renlenor.Packaging
         public void RefreshData()
         {
             BeginUpdate();
+            // A package without XML contents keeps the version the form starts with, not the
+            // previous package's.
+            m_dPackageVersion = 1.0;
             if (m_data == null)
             {
                 m_data = new List<object>();
@@ -878,7 +881,7 @@ namespace Renlenor.Packaging
                 return;
             }
             Guid guidColumn = m_GridColumns.Get_ColumnID(e.ColIndex);
-            e.Style.Font.Facename = "Micorsoft Sans Serif";
+            e.Style.Font.Facename = "Microsoft Sans Serif";
             e.Style.Font.Size = 8.25f;
             e.Style.Font.Bold = false;
             e.Style.WrapText = false;

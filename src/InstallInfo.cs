@@ -643,7 +643,8 @@ namespace Renlenor.Packaging
                     // True only when the package was read; the package may still have been cleared
                     // just below because install is not allowed.
                     returnValue = (iRC == 0) ? true : false;
-                    // A cancelled dialog keeps any package loaded earlier.
+                    // Only a package opened here is cleared; a cancelled dialog keeps one loaded
+                    // earlier.
                     if (!(this._allowInstall) || iRC == -1)
                     {
                         Reset();

@@ -752,12 +752,12 @@ namespace Renlenor.Packaging
                     {
                         System.Drawing.Point gtiLocation = rbGTIInstall.Location;
                         System.Drawing.Point supportLocation = rbSupport.Location;
-                        System.Drawing.Point customLocation = rbCheckIn.Location;
+                        System.Drawing.Point checkInLocation = rbCheckIn.Location;
 
                         rbSupport.Location = gtiLocation;
                         // Check-in takes the old support position, shifted 15 pixels to the left.
                         rbCheckIn.Location = new System.Drawing.Point(supportLocation.X - 15, supportLocation.Y);
-                        rbCustom.Location = customLocation;
+                        rbCustom.Location = checkInLocation;
 
                         groupBox1.Height = 29;
                         pnlProperties.Height = 119;
@@ -774,17 +774,13 @@ namespace Renlenor.Packaging
 
         public bool Show_rbNationalInstall()
         {
-            bool flag = false;
-            flag = (this._et == VoyagerExeType.GTI);
-            return flag;
+            return (this._et == VoyagerExeType.GTI);
 
         }
 
         public bool Show_rbGTIInstall()
         {
-            bool flag = false;
-            flag = (this._et == VoyagerExeType.GTI);
-            return flag;
+            return (this._et == VoyagerExeType.GTI);
 
         }
 
@@ -1058,7 +1054,7 @@ namespace Renlenor.Packaging
 
         public bool ExecutePackageCreation()
         {
-            bool flag = false;
+            bool bResult = false;
             try
             {
                 ArrayList alpdi = GetContents_clbOtherDBs();
@@ -1071,18 +1067,18 @@ namespace Renlenor.Packaging
                 _pi.SetPackageContents(alpdi, alpfi, comment, this.textBoxFilename.Text, true);
 
                 _pi.CompressionRate = GetCompressionRate();
-                flag = PackageFile.CreatePackage(_pi, true);
+                bResult = PackageFile.CreatePackage(_pi, true);
 
                 // For any type other than engagement install, national install or check-in, the
                 // result is reported as false even when CreatePackage succeeded.
                 if ((_pi.PublishType != PublishType.Engagement_Install)
                      && (_pi.PublishType != PublishType.National_Install)
                      && (_pi.PublishType != PublishType.CheckIn)
-                    ) flag = false;
+                    ) bResult = false;
             }
                 
             catch (Exception) { throw; }
-            return (flag);
+            return (bResult);
         }
 
         #endregion Methods_Independent Of UI

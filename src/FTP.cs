@@ -132,10 +132,10 @@ namespace Renlenor.Packaging {
 
         public ReturnCode CreateContentsFileForFTP() {
             try {
-                string tempfile = _installInfo.VP0FileName;
+                string vp0File = _installInfo.VP0FileName;
                 // Swaps the last extension for ".xml", so "C:\pkg\a.vp0" becomes "C:\pkg\a.xml".
                 // A name with no dot makes LastIndexOf return -1, and Substring then throws.
-                _externalContentsFile = tempfile.Substring(0, tempfile.LastIndexOf(".")) + ".xml";
+                _externalContentsFile = vp0File.Substring(0, vp0File.LastIndexOf(".")) + ".xml";
                 // An existing sidecar file is reused as it is and is never regenerated.
                 if(File.Exists(_externalContentsFile)) {
                     return ReturnCode.Success;
@@ -201,7 +201,7 @@ namespace Renlenor.Packaging {
                         return ReturnCode.CouldNotCreatePropertiesFromContentsFile;
                     }
                     
-                    bool exceptionCase = false;
+                    bool streamAttached = false;
                     // Only local drive-letter paths are tested. UNC and relative paths always give
                     // FileTypeNotNTFS, even though the sidecar XML has already been written.
                     if(Path.IsPathRooted(_installInfo.VP0FileName) && !_installInfo.VP0FileName.StartsWith("\\")) {
@@ -210,10 +210,10 @@ namespace Renlenor.Packaging {
                             string xmlContents = XMLOperations.ToXml(_xmlContents,typeof(XMLContents));
                             NTFSFile winFile = new NTFSFile();
                             winFile.AddXMLContentsStream(_installInfo.VP0FileName,xmlContents);
-                            exceptionCase = true;
+                            streamAttached = true;
                         }
                     }
-                    if(!exceptionCase) {
+                    if(!streamAttached) {
                         return ReturnCode.FileTypeNotNTFS;
                     }
 
@@ -234,8 +234,8 @@ namespace Renlenor.Packaging {
         /// </summary>
         public ReturnCode LoadContentsFileFromFTP() {
             try {
-                string tempfile = _installInfo.VP0FileName;
-                _externalContentsFile = tempfile.Substring( 0, tempfile.LastIndexOf(".") )+".xml";
+                string vp0File = _installInfo.VP0FileName;
+                _externalContentsFile = vp0File.Substring( 0, vp0File.LastIndexOf(".") )+".xml";
                 if(!File.Exists(_externalContentsFile)) {
                     return ReturnCode.ContentsFileMissing;
                 }
@@ -246,11 +246,9 @@ namespace Renlenor.Packaging {
                 }
 
                 if(!_executeType.Equals(FTPType.Standard)) {
-                    // This local variable hides the _retCode field. The constructor stores the
-                    // returned value instead.
-                    ReturnCode _retCode = RefreshInnerContentsFile();
-                    if(!_retCode.Equals(ReturnCode.Success)) {
-                        return _retCode;
+                    ReturnCode refreshCode = RefreshInnerContentsFile();
+                    if(!refreshCode.Equals(ReturnCode.Success)) {
+                        return refreshCode;
                     }
                 }
 
@@ -260,19 +258,19 @@ namespace Renlenor.Packaging {
                     File.Delete(_externalContentsFile);
                 }
 
-                bool exceptionCase = false;
+                bool streamAttached = false;
                 if(Path.IsPathRooted(_installInfo.VP0FileName) && !_installInfo.VP0FileName.StartsWith("\\")) {
-                    DriveInfo dInfo = new DriveInfo(Path.GetPathRoot(tempfile));
+                    DriveInfo dInfo = new DriveInfo(Path.GetPathRoot(vp0File));
                     if(dInfo != null && dInfo.DriveFormat.Equals("NTFS")) {
                         string xmlContents = XMLOperations.ToXml(_xmlContents
                             , typeof(XMLContents));
                         NTFSFile winFile = new NTFSFile();
-                        winFile.AddXMLContentsStream(tempfile, xmlContents);
+                        winFile.AddXMLContentsStream(vp0File, xmlContents);
                         File.Delete(_externalContentsFile);
-                        exceptionCase = true;
+                        streamAttached = true;
                     }
                 }
-                if(!exceptionCase) {
+                if(!streamAttached) {
                     return ReturnCode.FileTypeNotNTFS;
                 }
 

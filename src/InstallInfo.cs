@@ -575,9 +575,9 @@ namespace Renlenor.Packaging
             try
             {
                 bool bReturnVal = false;
-                // An engagement user may install any package with a set publish type except a
-                // national install; a publish type whose value is zero is refused.
-                if ((this._pt != 0) && (this._pt != PublishType.National_Install))
+                // An engagement user may install any package except a GTI install or a national
+                // install.
+                if ((this._pt != PublishType.GTI_Install) && (this._pt != PublishType.National_Install))
                 {
                     bReturnVal = true;
                 }

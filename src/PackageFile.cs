@@ -211,7 +211,7 @@ namespace Renlenor.Packaging
                     // their slots stay null at the end of the array before the comment.
                     c.Items = new XMLContentsItem[Databases.Count + Files.Count + 1];
                     c.PublishType = pi.PublishType;
-                    c.Creator = WindowsIdentity.GetCurrent().Name.ToString();
+                    c.Creator = WindowsIdentity.GetCurrent().Name;
                     c.ComputerName = c.Creator.Substring(0, c.Creator.IndexOf("\\"));
                     c.ApplicationVersion = AppData.GetVersionString(DataManager.CodeVersion(), VoyagerScriptManager.CurrentPatchVersion());
                     c.CurrentCulture = System.Globalization.CultureInfo.CurrentCulture.ToString();
@@ -350,11 +350,11 @@ namespace Renlenor.Packaging
                         }
                     }
 
-                    foreach (PackageFileItem pdi in Files)
+                    foreach (PackageFileItem pfi in Files)
                     {
                         XMLFileItem xmlFI = new XMLFileItem();
-                        xmlFI.FileName = Path.GetFileName(pdi.DisplayName);
-                        if (Path.GetExtension(pdi.DisplayName).ToLower().Equals(".mpr"))
+                        xmlFI.FileName = Path.GetFileName(pfi.DisplayName);
+                        if (Path.GetExtension(pfi.DisplayName).ToLower().Equals(".mpr"))
                         {
                             xmlFI.Type = XMLFileItem_Type.Mpr;
                         }
@@ -367,7 +367,7 @@ namespace Renlenor.Packaging
                         index++;
 
                         //add to list of files to install/extract during installation.
-                        AL_All.Add(pdi.DisplayName);
+                        AL_All.Add(pfi.DisplayName);
 
                         ProgressBarEngine.Step();
                     }
@@ -404,11 +404,11 @@ namespace Renlenor.Packaging
                         #region VP0
 
                         string baseDir = AppData.BaseFolder;
-                        string sBaseDir = baseDir + @"7zr.exe";
+                        string sSevenZrLocation = baseDir + @"7zr.exe";
 
                         Process proc = new Process();
                         proc.EnableRaisingEvents = true;
-                        proc.StartInfo.FileName = sBaseDir;
+                        proc.StartInfo.FileName = sSevenZrLocation;
                         // "a -t7z" adds to a new 7z archive; the target was deleted above so it is
                         // built fresh rather than appended to. compressionrate adds " -mxN" where
                         // N is the CompressionRate enum value, e.g. 5 gives " -mx5".
@@ -441,15 +441,13 @@ namespace Renlenor.Packaging
                         Trace.WriteLine("End compress - " + System.DateTime.Now.ToString());
                         // The compressor has exited; the exit code is read before its outputs.
                         int errorLevel = proc.ExitCode;
-                        string errorOutput = null;
-                        string standardOutput = null;
-                        errorOutput = errorRead.Result;
-                        standardOutput = outputRead.Result;
+                        string errorOutput = errorRead.Result;
+                        string standardOutput = outputRead.Result;
 
                         Voyager7z z = new Voyager7z();
                         // Exit code alone is not trusted; the archive is also checked after
                         // writing, and either failure marks creation as unsuccessful.
-                        bool validated = z.ValidatePackage(sBaseDir, sPackageFileName);
+                        bool validated = z.ValidatePackage(sSevenZrLocation, sPackageFileName);
                         if (errorLevel != 0 || !validated)
                         {
                             if (!validated)
@@ -695,9 +693,9 @@ namespace Renlenor.Packaging
         /// Thread entry point; expects object[] { PublishInfo, bool gui, null } and casts without
         /// checks. An exception is left in the third slot for the starting thread.
         /// </summary>
-        private static void CreatePackage(object obj)
+        private static void CreatePackage(object parameters)
         {
-            object[] thrdParams = (object[])obj;
+            object[] thrdParams = (object[])parameters;
 
             PublishInfo pi = (PublishInfo)thrdParams[0];
             bool bGui = Convert.ToBoolean(thrdParams[1]);
@@ -860,7 +858,7 @@ namespace Renlenor.Packaging
                 string upgradefailedmsg3 = Translator.TranslateString("MSG_UPGRD_PUBINSTALLED_FAILED_MSG1");
                 string Percent = Translator.TranslateString("PUNCT_PER");
 
-                string mm = null;
+                string sRevisionText = null;
 
                 DialogResult dlgResult = DialogResult.Cancel;
 
@@ -901,13 +899,13 @@ namespace Renlenor.Packaging
                         string SchemaVersion = pdi.SchemaVersion;
                         Guid UnlockKey = pdi.UnlockKey;
 
-                        mm = null;
+                        sRevisionText = null;
                         if (pi.Type != DBType.Engagement.ToString())
                         {
-                            mm = Translator.TranslateString("REVISION_NUMBER") + " " + pdi.renlenorDataBase.RevisionNumber.ToString() + " ";
+                            sRevisionText = Translator.TranslateString("REVISION_NUMBER") + " " + pdi.renlenorDataBase.RevisionNumber.ToString() + " ";
                         }
 
-                        displayMessage += " " + mm;
+                        displayMessage += " " + sRevisionText;
 
                         // A package schema newer than the code cannot be installed; equal or older
                         // schemas continue, older ones possibly with an upgrade.

@@ -1395,7 +1395,7 @@ namespace Renlenor.Packaging
                     sb.Append(m_OldPkgToolTip);
                 // The tooltip width comes from the measured width of the item's text in the cell
                 // font.
-                SizeF s = grid[e.RowIndex, e.ColIndex].GetGridModel().GetGraphicsProvider().Graphics.MeasureString(pkgDbItem.Text, ((System.Drawing.Font)(grid[e.RowIndex, e.ColIndex].Font.GdipFont)));
+                SizeF s = grid[e.RowIndex, e.ColIndex].GetGridModel().GetGraphicsProvider().Graphics.MeasureString(pkgDbItem.Text, grid[e.RowIndex, e.ColIndex].Font.GdipFont);
                 _tooltips[GT_Util.IconType.Note].Width = (int)Convert.ToInt16(s.Width);
                 _tooltips[GT_Util.IconType.Note].Text = sb.ToString();
                 _tooltips.OnGridCellMouseHover(e, (int)Convert.ToInt16(ItemType.PackageDatabaseItem));

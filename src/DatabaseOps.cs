@@ -207,7 +207,7 @@ namespace Renlenor.Packaging
 			{
 				RenlenorDataBase corrected_db = null;
 				Database db = null;
-				string dbBasename = null;
+				string dbName = null;
 				string dbCreatedFromDBName = string.Empty;
 				Guid dbFileID = Guid.Empty, dbRevisionID = Guid.Empty;
 
@@ -217,7 +217,7 @@ namespace Renlenor.Packaging
 					if (tdb.Name == sdb)
 					{
 						db = tdb;
-						dbBasename = tdb.Name;
+						dbName = tdb.Name;
 						break;
 					}
 				}
@@ -258,9 +258,9 @@ namespace Renlenor.Packaging
 							dbRevisionID = (Guid)ds.Tables[0].Rows[0]["RevisionID"];
 
 						string sOldName = db.Name;
-						dbBasename = Renlenor.GTVB.GTSQLSMO.GTSMO.DBName_Create(dbCreatedFromDBName, dbFileID, dbRevisionID);
+						dbName = Renlenor.GTVB.GTSQLSMO.GTSMO.DBName_Create(dbCreatedFromDBName, dbFileID, dbRevisionID);
 						//delete current record with the same name
-						Renlenor.GTVB.GTSQLSMO.GTSMO.DeleteDatabase(dbBasename);
+						Renlenor.GTVB.GTSQLSMO.GTSMO.DeleteDatabase(dbName);
 						// The cached server is released after each structural change so the next
 						// VoyagerServer call sees a fresh database list.
 						Renlenor.GTVB.GTSQLSMO.GTSMO.ReleaseServer();
@@ -269,7 +269,7 @@ namespace Renlenor.Packaging
 						// rename.
 						db = null;
 						//rename new name
-						Renlenor.GTVB.GTSQLSMO.GTSMO.RenameDatabase(sOldName, dbBasename);
+						Renlenor.GTVB.GTSQLSMO.GTSMO.RenameDatabase(sOldName, dbName);
 						Renlenor.GTVB.GTSQLSMO.GTSMO.ReleaseServer();
 
 						Database db_inner = null;
@@ -277,7 +277,7 @@ namespace Renlenor.Packaging
 						//select db again
 						foreach (Database tdb in Renlenor.GTVB.GTSQLSMO.GTSMO.VoyagerServer().Databases)
 						{
-							if (tdb.Name == dbBasename)
+							if (tdb.Name == dbName)
 							{
 								db_inner = tdb;
 							}
@@ -287,7 +287,7 @@ namespace Renlenor.Packaging
 						Renlenor.GTVB.GTSQLSMO.VoyagerTOC.SyncWithVoyagerDatabase(db_inner);
 					}
 
-					corrected_db = DatabaseOps.GenerateRenlenorDatabase(dbBasename);
+					corrected_db = DatabaseOps.GenerateRenlenorDatabase(dbName);
 				}
 
 				return corrected_db;
@@ -462,8 +462,8 @@ namespace Renlenor.Packaging
 
 				if (dr != null)
 				{
-					DataBaseType file_ext = (DataBaseType)dr["FileTypeID"];
-					latest_cdb = new RenlenorDataBase(sdb, file_ext);
+					DataBaseType dbtype = (DataBaseType)dr["FileTypeID"];
+					latest_cdb = new RenlenorDataBase(sdb, dbtype);
 					latest_cdb.CreationTime = dr["CreationTime"].ToString();
 					latest_cdb.ModifiedTime = dr["ModifiedTime"].ToString();
 					// A DBNull revision throws here, since Convert.ToInt16 does not accept DBNull.

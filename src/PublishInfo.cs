@@ -245,15 +245,14 @@ namespace Renlenor.Packaging
             bool allow = false;
 
             // The selection must itself be a checkout.
-            bool isCheckout2 = Renlenor.GTVB.GTSQLSMO.CheckInOutSMO.IsFileACheckout(this.SelectedDatabase.Name);
-            // Despite the variable name, this is true when no checkouts have been taken from the
-            // selected database.
-            bool isCheckout = !Renlenor.GTVB.GTSQLSMO.CheckInOutSMO.DoesFileHaveCheckouts(this.SelectedDatabase.Name);
+            bool isCheckout = Renlenor.GTVB.GTSQLSMO.CheckInOutSMO.IsFileACheckout(this.SelectedDatabase.Name);
+            // No checkouts may have been taken from the selected database.
+            bool hasNoCheckouts = !Renlenor.GTVB.GTSQLSMO.CheckInOutSMO.DoesFileHaveCheckouts(this.SelectedDatabase.Name);
             bool isEng = this.SelectedDatabase.DBType == V6DataManager.DataBaseType.Engagement;
 
             // All three conditions must hold. Both checkout checks go to the server by database
             // name.
-            allow = (isCheckout2 && isCheckout && isEng);
+            allow = (isCheckout && hasNoCheckouts && isEng);
             return allow;
         }
         /// <summary>
@@ -1072,7 +1071,7 @@ namespace Renlenor.Packaging
                 // Because the revision part is never empty, the timestamp is always used. Its
                 // format starts with a space, and the minute resolution means two builds in the
                 // same minute get the same name.
-                string sdttime = !string.IsNullOrEmpty(srevision + spt) ? DateTime.Now.ToString(" yyyy-MM-dd HH-mm") ?? "" : "_";
+                string sdttime = !string.IsNullOrEmpty(srevision + spt) ? DateTime.Now.ToString(" yyyy-MM-dd HH-mm") : "_";
 
                 string ssuggestedfilename = sdbname
                                             + srevision + spt + sdttime
@@ -1157,11 +1156,11 @@ namespace Renlenor.Packaging
         {
             string s = null;
 
-            string sown = pt.ToString();
-            if (!string.IsNullOrEmpty(sown) && sown.Contains("_"))
+            string sPublishType = pt.ToString();
+            if (!string.IsNullOrEmpty(sPublishType) && sPublishType.Contains("_"))
             {
                 // Assumes at least one character follows the underscore.
-                s = sown.Substring(0, 1) + sown.Substring(sown.IndexOf('_') + 1, 1);
+                s = sPublishType.Substring(0, 1) + sPublishType.Substring(sPublishType.IndexOf('_') + 1, 1);
             }
             return s;
         }
